@@ -1,8 +1,7 @@
 namespace License
 {
     using System;
-    using TicketService;
-    using WizardSettingSpace;
+    using static License.TicketService;
 
     /// <summary>ライセンスチケットサポートツール API Request処理</summary>
     public class BelratiaApiRequest

@@ -1,8 +1,7 @@
 namespace License
 {
     using System.Collections.Generic;
-    using WibuWrapper;
-    using WizardSettingSpace;
+    using static License.WibuWrapper;
 
     /// <summary> CmContainerInformation  </summary>
     public class CmContainerInfo
@@ -175,7 +174,7 @@ namespace License
                     {
                         // The server list is taken for wizardSetting.CmActFirmCd, not for the
                         // firmCd argument, while the serial search itself uses firmCd.
-                        string[] lstServer = WibuWrapper.GetRemoteServerList(wizardSetting.CmActFirmCd);
+                        List<string> lstServer = WibuWrapper.GetRemoteServerList(wizardSetting.CmActFirmCd);
                         foreach (string server in lstServer)
                         {
                             cmSerialEccube = this.GetCmBoxSerial(firmCd, str, productCd, featureMap, kbnNew, server);

@@ -6,7 +6,7 @@ using License.WibuLcGatewayApi;
 using System.IO;
 using System.Text;
 using LicenseManager;
-using TicketService;
+using static License.TicketService;
 using Properties = LicenseManager.Properties;
 
 namespace License
@@ -572,7 +572,7 @@ namespace License
                                                     colect.DongleFlg = ((container.isDongle()) ? 1 : 0);
 
                                                     var sendPrm = new BelratiaApiRequest.sendActivateInfoParamForCollect(colect);
-                                                    int iRpn = BelratiaEcCubeApi.GetEcCubeApi().sendActivateInfoCollect(sendPrm, w_SendResultSucFlg);
+                                                    bool iRpn = BelratiaEcCubeApi.GetEcCubeApi().sendActivateInfoCollect(sendPrm, w_SendResultSucFlg);
 
                                                     LogManager.Write("ライセンス認証で結果送信終了　チケットID：" + hit[0].TicketId + "　プロダクトコード：" + data.ProductCd.ToString() + "　フィーチャ：" + data.FeatureMap.ToString(), LOG_PATH_ACTIVATE);
 
@@ -1010,7 +1010,7 @@ namespace License
                                     colect.DongleFlg = ((container.isDongle()) ? 1 : 0);
 
                                     var sendPrm = new BelratiaApiRequest.sendActivateInfoParamForCollect(colect);
-                                    int prtn = BelratiaEcCubeApi.GetEcCubeApi().sendActivateInfoCollect(sendPrm, w_SendResultSucFlg);
+                                    bool prtn = BelratiaEcCubeApi.GetEcCubeApi().sendActivateInfoCollect(sendPrm, w_SendResultSucFlg);
 
                                     LogManager.Write("ライセンス認証で結果送信終了　チケットID：" + targetTicket.TicketId + "　プロダクトコード：" + data.ProductCd.ToString() + "　フィーチャ：" + data.FeatureMap.ToString(), LOG_PATH_DEACTIVATE);
 

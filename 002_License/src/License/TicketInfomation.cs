@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using License.TicketService;
+using static License.TicketService;
 
 namespace License
 {

@@ -51,7 +51,7 @@ namespace License
 		private string _loginkbn;
 
         /// <summary>インストール区分</summary>
-        private TicketService.OrderTicket.INSTALL_KBN _installKbn = TicketService.OrderTicket.INSTALL_KBN.NEW;
+        private TicketService.OrderTicket.INSTALL_KBN _installKbn = TicketService.OrderTicket.INSTALL_KBN.NEW_INSTALL;
 
         /// <summary>ソフト種別</summary>
         private string _SOFT_KIND = "0";

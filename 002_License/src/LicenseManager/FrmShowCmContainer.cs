@@ -22,15 +22,15 @@ namespace LicenseManager
         private ColumnHeader chServer;
         private ColumnHeader chVersion;
 
-        public FrmShowCmContainer(License.WibuLicenseManager.CmContainer[] standardCmContainers)
+        public FrmShowCmContainer(global::License.WibuLicenseManager.CmContainer[] standardCmContainers)
         {
             InitializeComponent();
             FillCmContainerList(standardCmContainers);
         }
 
-        private void FillCmContainerList(License.WibuLicenseManager.CmContainer[] standardCmContainers)
+        private void FillCmContainerList(global::License.WibuLicenseManager.CmContainer[] standardCmContainers)
         {
-            foreach (License.WibuLicenseManager.CmContainer cmContainer in standardCmContainers)
+            foreach (global::License.WibuLicenseManager.CmContainer cmContainer in standardCmContainers)
             {
                 // Shows "name (ToString())" when a name is set, otherwise ToString() alone. Tag
                 // keeps the container so callers can read it back from the selection.

@@ -40,7 +40,7 @@ namespace LicenseManager
         /// Lets the user pick a local container or a remote context file. Borrow time fields are
         /// enabled only for CM_TRANSFER_BORROW_CONTAINER.
         /// </summary>
-        public FrmTransferOptions(License.WibuLicenseManager.CmContainer[] cmContainers,
+        public FrmTransferOptions(global::License.WibuLicenseManager.CmContainer[] cmContainers,
                                   uint borrowSeconds,
                                   TimeUnit timeUnit,
                                   CodeMeter.CmLtTransferOptions.eTransferType transferType)
@@ -63,7 +63,7 @@ namespace LicenseManager
             // converted to that unit.
             ApplyTimeUnit();
 
-            foreach (License.WibuLicenseManager.CmContainer cmContainer in cmContainers)
+            foreach (global::License.WibuLicenseManager.CmContainer cmContainer in cmContainers)
             {
                 string containerName = cmContainer.ContainerName != null
                                            ? string.Format("{0} ({1})", cmContainer.ContainerName, cmContainer)
@@ -307,13 +307,13 @@ namespace LicenseManager
         /// Returns null in remote mode; use GetContextFile there. SelectedItems[0] throws when
         /// nothing is selected, which ValidateInput prevents by keeping OK disabled.
         /// </summary>
-        public License.WibuLicenseManager.CmContainer GetChosenCmContainer()
+        public global::License.WibuLicenseManager.CmContainer GetChosenCmContainer()
         {
             if (rbLocalContainer.Checked == false)
             {
                 return null;
             }
-            return (License.WibuLicenseManager.CmContainer) lvAvailableCmContainer.SelectedItems[0].Tag;
+            return (global::License.WibuLicenseManager.CmContainer) lvAvailableCmContainer.SelectedItems[0].Tag;
         }
 
         /// <summary>

@@ -22,7 +22,7 @@ namespace LicenseManager
         private ColumnHeader chVersion;
         private ColumnHeader chName;
 
-        public frmShowLicenseServer(License.WibuLicenseManager.CmServer[] cmServers)
+        public frmShowLicenseServer(global::License.WibuLicenseManager.CmServer[] cmServers)
         {
             InitializeComponent();
             FillServerList(cmServers);
@@ -30,9 +30,9 @@ namespace LicenseManager
             btnOk.Enabled = false;
         }
 
-        private void FillServerList(License.WibuLicenseManager.CmServer[] cmServers)
+        private void FillServerList(global::License.WibuLicenseManager.CmServer[] cmServers)
         {
-            foreach (License.WibuLicenseManager.CmServer cmServer in cmServers)
+            foreach (global::License.WibuLicenseManager.CmServer cmServer in cmServers)
             {
                 // local server is initially shown as "local host"
                 string sName = CommonStrings.localhost;
@@ -73,7 +73,7 @@ namespace LicenseManager
             int itemCount = lvAvailableCmServer.Items.Count;
             for (int i = 0; i < itemCount; i++)
             {
-                var cmServer = (License.WibuLicenseManager.CmServer) lvAvailableCmServer.Items[i].Tag;
+                var cmServer = (global::License.WibuLicenseManager.CmServer) lvAvailableCmServer.Items[i].Tag;
                 if (cmServer.IsRemote)
                 {
                     try
