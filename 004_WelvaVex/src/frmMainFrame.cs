@@ -5,10 +5,11 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using License;
-using License.TicketService;
+using static License.TicketService;
 using Internet;
 using LicenseManager;
 using LicenseManager.License;
+using WibuLcGatewayApi = License.WibuLcGatewayApi;
 namespace WelvaVex
 {
     public partial class frmMainFrame : Form

@@ -592,7 +592,7 @@ namespace License
 
         //20161014
         //***共通キット対応 新規追加
-        public bool sendActivateInfo(BelratiaApiRequest.sendActivateInfoParam para, bool logout)
+        public bool sendActivateInfo(BelratiaApiRequest.sendActivateInfoParam para, bool logout = false)
         {
             WizardSetting licSet = WizardSetting.GetInstance();
 

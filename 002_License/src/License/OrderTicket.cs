@@ -26,7 +26,9 @@ namespace License
                 NEW_INSTALL = 1,
                 UPGRADE = 2,
                 UNINSTALL = 3,
-                REPAIR_LICENSE = 4
+                REPAIR_LICENSE = 4,
+                // 004's names for the same values (the launcher passes 1 to activate, 3 to release)
+                NEW_OR_REPAIR = NEW_INSTALL, NOAUTH_REMOVE = UPGRADE, REMOVE_SOFTEND = UNINSTALL, NOAUTH_REMOVE_REGULAR = REPAIR_LICENSE
             }
             /// <summary>
             /// 製品番号
@@ -102,6 +104,9 @@ namespace License
 
                 //機能マッピング
                 _FeatureMap = ws.FeatureMap;
+
+                //利用者のインストール種別
+                _InstallKbn = ws.InstallKbn;
 
                 //CMコンテナ情報
                 _ContainerInfo = CmContainerInfo.GetInstance();

@@ -28,7 +28,7 @@ namespace License
             /// <param name="getContainerAutomatically"></param>
             /// <param name="acttype"></param>
             /// <param name="updateAgain"></param>
-            public void doActivation(OrderTicket orderT, int index, bool getContainerAutomatically, Operation acttype, bool updateAgain)
+            public void doActivation(OrderTicket orderT, int index, bool getContainerAutomatically, Operation acttype, bool updateAgain = false)
             {
                 // This runs one activation or deactivation against the gateway. The steps are:
                 // choose a container, fetch the update, apply it, read back the container context,
@@ -1095,7 +1095,9 @@ namespace License
                 Restore,
                 ContainerRestore,
                 Confirm,
-                AutoUpdate
+                AutoUpdate,
+                // 004's names
+                DoActivate = Activate, DoapDeactivate = Deactivate
             };
         }
     }

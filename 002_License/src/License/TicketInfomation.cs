@@ -10,7 +10,7 @@ namespace License
     /// </summary>
     public class TicketInfomation
     {
-        public enum TICKET_VALIDATE { OK, TICKET_NOT_CONTAINER, TICKET_NOT_FOUND_CONTAINER,NOT_CORRESPONDENCE,LOCK_OR_NOTHING }
+        public enum TICKET_VALIDATE { OK, TICKET_NOT_CONTAINER, TICKET_NOT_FOUND_CONTAINER,NOT_CORRESPONDENCE,LOCK_OR_NOTHING, VALID = OK }
 
         private BelratiaApiResult.ticketIdResult _BelratiaTicket;
         public BelratiaApiResult.ticketIdResult BelratiaTicket
@@ -114,10 +114,13 @@ namespace License
             // -1 means no licence id is skipped while the ticket is matched.
             _rmvLicenseId = -1;
 
-            // Only this constructor keeps orderTicket; setWibuInfo called on an object made with
-            // the other constructors passes null.
+            // setWibuInfo passes the kept orderTicket on; only the parameterless constructor leaves
+            // it null.
             _OrderTicketStore = orderTicket;
         }
+
+        /// <summary>004's form: the ticket at index 0</summary>
+        public TicketInfomation(OrderTicket orderTicket, BelratiaApiResult.ticketIdResult ticket) : this(orderTicket, ticket, 0) { }
 
         /// <summary>
         /// 引数の不足分情報（orderTicket）を取得し、フィールドに保持する
@@ -136,6 +139,7 @@ namespace License
             _ItemIdentification = ticket.itemIdentification[index].Replace((index + 1).ToString() + ":", "").Replace("0:", "");
             _EcCubeID = ticket.EccubeId[index].Replace((index + 1).ToString() + ":", "").Replace("0:", "");
             _rmvLicenseId = rmvLicenseId;
+            _OrderTicketStore = orderTicket;
         }
 
         /// <summary>

@@ -1,0 +1,109 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>DorriLor's jobs, run as the program itself against the shop server stand-in (exit codes are cut to 8 bits on Linux).</summary>
+    [Collection("shop")]
+    public class DorriLorTests
+    {
+        private readonly ShopServerFixture shop;
+
+        public DorriLorTests(ShopServerFixture shop)
+        {
+            this.shop = shop;
+        }
+
+        /// <summary>Runs bin/DorriLor.exe from a copy whose config points the test-mode URLs at this test's stand-in.</summary>
+        private int RunDorriLor(string args)
+        {
+            string dir = Path.Combine(shop.DataDir, "dorrilor");
+            if (!Directory.Exists(dir))
+            {
+                Directory.CreateDirectory(dir);
+                string bin = Path.Combine(ShopServerFixture.Root, "bin");
+                foreach (string f in new[] { "DorriLor.exe", "LicenseManager.dll", "LicenseManager.exe", "CodeMeter.dll" })
+                    if (File.Exists(Path.Combine(bin, f))) File.Copy(Path.Combine(bin, f), Path.Combine(dir, f));
+                File.WriteAllText(Path.Combine(dir, "DorriLor.exe.config"),
+                    File.ReadAllText(Path.Combine(bin, "DorriLor.exe.config")).Replace("http://127.0.0.1:18080/", shop.BaseUrl));
+            }
+            var psi = new ProcessStartInfo("mono", "DorriLor.exe " + args) { WorkingDirectory = dir, UseShellExecute = false };
+            psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+            using (Process p = Process.Start(psi))
+            {
+                Assert.True(p.WaitForExit(60000), "DorriLor did not end");
+                return p.ExitCode;
+            }
+        }
+
+        private void LoginDemo()
+        {
+            int status;
+            Assert.True(shop.Login("demo", "demo1234", 0, out status));
+        }
+
+        [Fact]
+        public void BadArgumentCountExitsMinusOne()
+        {
+            Assert.Equal(255, RunDorriLor("EXCEED 100 1"));
+        }
+
+        [Fact]
+        public void CheckLicenseAfterLoginIsRefused()
+        {
+            LoginDemo();
+            Assert.Equal(120, RunDorriLor("EXCEED 100 1 CHECK_LICENSE SOGOTEST"));
+        }
+
+        [Fact]
+        public void CheckLicenseUseWithValidTokenRunsTheCheck()
+        {
+            LoginDemo();
+            Assert.Equal(120, RunDorriLor("EXCEED 100 1 CHECK_LICENSE_USE SOGOTEST"));
+        }
+
+        [Fact]
+        public void OptSubscriptionFollowsThePaidState()
+        {
+            LoginDemo();
+            Assert.Equal(120, RunDorriLor("PRIME 100 1 OPT_SUBSCRIPTION SOGOTEST"));
+            shop.SetPaid("demo", true);
+            try
+            {
+                Assert.Equal(110, RunDorriLor("PRIME 100 1 OPT_SUBSCRIPTION SOGOTEST"));
+            }
+            finally
+            {
+                shop.SetPaid("demo", false);
+            }
+        }
+
+        [Fact]
+        public void WrongPasswordIsRefused()
+        {
+            int status;
+            Assert.False(shop.Login("demo", "wrong", 0, out status));
+            Assert.NotEqual(0, status);
+        }
+
+        [Fact]
+        public void RenamedLoginIdLogsInWithTheNewId()
+        {
+            int status;
+            Assert.True(shop.Login("olddemo", "demo1234", 0, out status));
+            Assert.Equal("demo", License.BelratiaLoginSession.GetInstance().LoginId);
+        }
+
+        [Fact]
+        public void RejectedTokenLogsInAgainWithTheStoredPassword()
+        {
+            LoginDemo();
+            string stale = License.BelratiaLoginSession.GetInstance().SecurityToken;
+            shop.Post("customer/software/checkToken.php", "loginId=demo&token=" + stale); // another check replaces the token
+            Assert.True(License.BelratiaEcCubeApi.GetEcCubeApi().chkToken(new License.BelratiaApiRequest.checkTokenParam("1", 0)));
+            Assert.NotEqual(stale, License.BelratiaLoginSession.GetInstance().SecurityToken);
+        }
+    }
+}
