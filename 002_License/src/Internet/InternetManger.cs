@@ -16,7 +16,7 @@ namespace Internet
     /// Process-wide network helper. It is used through the single instance that GenerateInstance
     /// builds from the first setting it receives.
     /// </summary>
-    public class InternetManger
+    public partial class InternetManger
     {
         private static InternetManger _InternetManger;
         private InternetSetting _ISetting = null;
@@ -135,6 +135,7 @@ namespace Internet
                 // reply has no body, so the 8192-byte read normally returns nothing.
                 streamPlaceHolder = ((System.Net.HttpWebResponse)hReq.GetResponse()).GetResponseStream();
                 streamPlaceHolder.Read(placeHolder, 0, placeHolder.Length);
+                InternetDate(hReq.GetResponse().Headers.Get("Date")); // server date (SvrNowDate) for AspUpChkNet2's expiry check
 
 
                 //処理中断                
@@ -775,7 +776,8 @@ namespace Internet
                     webRequest.Credentials = new System.Net.NetworkCredential(_ISetting.BASIC_USERID, _ISetting.BASIC_PWD);
                 }
                 //受信データ
-                res = XmlReader.Create((webRequest.GetResponse() as HttpWebResponse).GetResponseStream());
+                // CloseInput: closing the reader releases the connection (Mono keeps it busy until then; two are allowed per host)
+                res = XmlReader.Create((webRequest.GetResponse() as HttpWebResponse).GetResponseStream(), new XmlReaderSettings { CloseInput = true });
             }
             catch (Exception ex)
             {
@@ -868,7 +870,8 @@ namespace Internet
                 }
 
                 //受信データ
-                res = XmlReader.Create((webRequest.GetResponse() as HttpWebResponse).GetResponseStream());
+                // CloseInput: closing the reader releases the connection (Mono keeps it busy until then; two are allowed per host)
+                res = XmlReader.Create((webRequest.GetResponse() as HttpWebResponse).GetResponseStream(), new XmlReaderSettings { CloseInput = true });
 
             }
             catch (Exception ex)

@@ -30,7 +30,7 @@ namespace License
         #region "定数"
         /// <summary>
         /// Once the error count reaches this value, both the activation loop and the release loop
-        /// stop. The callback reports failure only when the count is exactly equal to it.
+        /// stop, and the callback reports failure.
         /// </summary>
         private readonly int MaxErrCount = 10;
         /// <summary>
@@ -190,6 +190,7 @@ namespace License
                         if (tk.Rental)
                         {
                             BelratiaApiResult.RentalTicketResult rtn = BelratiaEcCubeApi.GetEcCubeApi().getRentalTicketForCollect(prm, dongleFlg);
+                            if (rtn == null) { _tickets[i].ActivationKbn = newTicketIdList[i].ActivationKbn = upgradeTicketIdList[i].ActivationKbn = KBN_NG; _tickets[i].ErrMsg = "ライセンス情報を取得できませんでした。ログイン状態とインターネットへの接続をご確認ください。"; continue; }
                             // The "1:" and "0:" prefixes are removed from the returned values. If
                             // nothing remains, that means there is no new ticket.
                             newTicketIdList[i].TicketId = rtn.ticketId[0].Replace("1:", "").Replace("0:", "");
@@ -198,6 +199,7 @@ namespace License
                         else
                         {
                             BelratiaApiResult.ticketIdResult rtn = BelratiaEcCubeApi.GetEcCubeApi().getTicketIdForCollect(prm, "1", dongleFlg);
+                            if (rtn == null) { _tickets[i].ActivationKbn = newTicketIdList[i].ActivationKbn = upgradeTicketIdList[i].ActivationKbn = KBN_NG; _tickets[i].ErrMsg = "ライセンス情報を取得できませんでした。ログイン状態とインターネットへの接続をご確認ください。"; continue; }
                             newTicketIdList[i].TicketId = rtn.ticketId[0].Replace("1:", "").Replace("0:", "");
                             newTicketIdList[i].ItemId = rtn.itemIdentification[0].Replace("1:", "").Replace("0:", "");
                             // Index 1 holds the upgrade ticket. It has a "2:" prefix instead of
@@ -725,9 +727,9 @@ namespace License
                 LogManager.Write("まとめて認証：不明なエラー：" + sb.ToString(), LOG_PATH_ACTIVATE);
             }
 
-            // The result counts as failed only when a limit was hit exactly, or when an unexpected
-            // error escaped. Cancellation is passed along separately.
-            callBack((((errCnt == MaxErrCount || mugenCnt == MugenLoopMax || proErr) ? 0 : 1)) != 0, ct.IsCancellationRequested, _tickets);
+            // The result counts as failed when a limit was reached, or when an unexpected error
+            // escaped. Cancellation is passed along separately.
+            callBack((((errCnt >= MaxErrCount || mugenCnt >= MugenLoopMax || proErr) ? 0 : 1)) != 0, ct.IsCancellationRequested, _tickets);
 
         }
 
@@ -781,6 +783,7 @@ namespace License
                     var prm_delM = new BelratiaApiRequest.getTicketIdParamForCollect(collectInfo);
                     var dongleFlg = false;
                     BelratiaApiResult.ticketIdResult rtn = BelratiaEcCubeApi.GetEcCubeApi().getTicketIdForCollect(prm_delM, "3", dongleFlg);
+                    if (rtn == null) { _tickets[i].ActivationKbn = KBN_NG; _tickets[i].ErrMsg = "ライセンス情報を取得できませんでした。ログイン状態とインターネットへの接続をご確認ください。"; continue; }
                     // Here the returned ID overwrites the original ticket directly. No clone is
                     // used.
                     _tickets[i].TicketId = rtn.ticketId[0].Replace("1:", "").Replace("0:", ""); ;
@@ -910,7 +913,7 @@ namespace License
                                 LogManager.Write("ライセンス解除でエラー　一部解除されています。失敗しているライセンスを調査します。", LOG_PATH_DEACTIVATE);
                                 foreach (var ld in store.LstDelLicense)
                                 {
-                                    LogManager.Write("ライセンス解除でエラー　解除済み　プロダクトコード：" + ld.ProductCd.ToString() + "、フィーチャー：" + ld.FeatureMap.ToString() + "、ECCUBEID：" + tickets[0].EcCubId, LOG_PATH_DEACTIVATE);
+                                    LogManager.Write("ライセンス解除でエラー　解除済み　プロダクトコード：" + ld.ProductCd.ToString() + "、フィーチャー：" + ld.FeatureMap.ToString() + "、ECCUBEID：" + ld.EccubeId, LOG_PATH_DEACTIVATE);
 
                                     // For release, finished licenses are matched by EC ID rather
                                     // than by product and feature.
@@ -920,7 +923,7 @@ namespace License
                                     {
                                         for (var i = 0; i < ldWork.Length; i++)
                                         {
-                                            LogManager.Write(string.Format("ライセンス解除でエラー　解除済み　ライセンスID：{0}", tickets[0].LicenseId), LOG_PATH_DEACTIVATE);
+                                            LogManager.Write(string.Format("ライセンス解除でエラー　解除済み　ライセンスID：{0}", lstAddedId[0].LicenseId), LOG_PATH_DEACTIVATE);
                                             if (!string.IsNullOrEmpty(ldWork[i]) && uint.Parse(ldWork[i]) == lstAddedId[0].LicenseId)
 
                                             {
@@ -949,7 +952,7 @@ namespace License
                                         int iTargetlestIndex2 = _tickets.FindIndex(obj => (obj.EcCubId == hit[0].EcCubeId));
                                         if (iTargetlestIndex2 == -1)
                                         {
-                                            LogManager.Write("ライセンス解除でエラー　該当データがみつからない。　チケットID：不明 プロダクトコード:" + tickets[0].ProductCd.ToString() + "　フィーチャー：" + tickets[0].FeatureMap.ToString(), LOG_PATH_DEACTIVATE);
+                                            LogManager.Write("ライセンス解除でエラー　該当データがみつからない。　チケットID：不明 プロダクトコード:" + hit[0].ProductCd.ToString() + "　フィーチャー：" + hit[0].FeatureMap.ToString(), LOG_PATH_DEACTIVATE);
                                             errCnt++;
                                         }
                                         else
@@ -1019,7 +1022,7 @@ namespace License
                                     int iTargetlust9Index = _tickets.FindIndex(obj => (obj.EcCubId == data.EccubeId));
                                     if (iTargetlust9Index == -1)
                                     {
-                                        LogManager.Write("ライセンス解除でエラー　該当データがみつからない。　チケットID：不明 プロダクトコード:" + tickets[0].ProductCd.ToString() + "　フィーチャー：" + tickets[0].FeatureMap.ToString() + "、ECCUBEID：" + tickets[0].EcCubId, LOG_PATH_DEACTIVATE);
+                                        LogManager.Write("ライセンス解除でエラー　該当データがみつからない。　チケットID：不明 プロダクトコード:" + data.ProductCd.ToString() + "　フィーチャー：" + data.FeatureMap.ToString() + "、ECCUBEID：" + data.EccubeId, LOG_PATH_DEACTIVATE);
                                         errCnt++;
                                     }
                                     else
@@ -1071,8 +1074,9 @@ namespace License
                             {
                                 var cds = errBottomTwoDigits[k].Split('-');
                                 // Any ticket in the failed group whose license ID slot is not
-                                // empty is marked NG by its EC ID. This lookup has no -1 check.
+                                // empty is marked NG by its EC ID; one not found counts as an error.
                                 int iTargetErrIndex = _tickets.FindIndex(obj => (obj.EcCubId == ecId[k]));
+                                if (iTargetErrIndex == -1) { errCnt++; continue; }
                                 _tickets[iTargetErrIndex].ActivationKbn = KBN_NG;
                                 _tickets[iTargetErrIndex].ErrMsg = "不明なエラーにより、解除に失敗ました。";
                                 var sb = new StringBuilder();
@@ -1131,9 +1135,9 @@ namespace License
                 LogManager.Write("まとめて解除：不明なエラー：" + sb.ToString(), LOG_PATH_DEACTIVATE);
             }
 
-            // Only an exact hit of the error limit, or an unexpected error, counts as failure.
+            // Only reaching the error limit, or an unexpected error, counts as failure.
             // There is no pass cap here.
-            callBack((((errCnt == MaxErrCount || proErr)) ? 0 : 1) != 0, ct.IsCancellationRequested,_tickets);
+            callBack((((errCnt >= MaxErrCount || proErr)) ? 0 : 1) != 0, ct.IsCancellationRequested,_tickets);
 
         }
         #endregion
@@ -1473,10 +1477,7 @@ namespace License
                             }
                             catch
                             {
-                                // int.Parse fails on a joined value such as "101;102". The
-                                // exception it throws is not an ActivateErrException, so the
-                                // caller's catch-all handler takes it.
-                                throw new ActivateErrException(ticket, extractedKind, serial, container.isDongle(), "", int.Parse(ticketLicenseId), Properties.Resources.RES_ACTIVATE_LIF_ERR02_MSG,
+                                throw new ActivateErrException(ticket, extractedKind, serial, container.isDongle(), "", int.Parse(ticketLicenseId.Split(';')[0]), Properties.Resources.RES_ACTIVATE_LIF_ERR02_MSG,
                                     new List<string>() { firmCd.ToString(), actContainer, ticketLicenseId }
                                     );
                             }
@@ -1488,7 +1489,7 @@ namespace License
 
                         if (!ret)
                         {
-                            throw new ActivateErrException(ticket, extractedKind, serial, container.isDongle(), "", int.Parse(ticketLicenseId), Properties.Resources.RES_ACTIVATE_LIF_ERR02_MSG,
+                            throw new ActivateErrException(ticket, extractedKind, serial, container.isDongle(), "", int.Parse(ticketLicenseId.Split(';')[0]), Properties.Resources.RES_ACTIVATE_LIF_ERR02_MSG,
                                 new List<string>() { firmCd.ToString(), actContainer, ticketLicenseId }
                                 );
                         }
@@ -1529,7 +1530,7 @@ namespace License
                     else
                     {
                         //ドングルの場合は暫定IDを保持していないのでエラーにする
-                        throw new ActivateErrException(ticket, extractedKind, serial, container.isDongle(), "", int.Parse(ticketLicenseId), Properties.Resources.RES_ACTIVATE_NOT_FOUND_DONGLE_MSG,
+                        throw new ActivateErrException(ticket, extractedKind, serial, container.isDongle(), "", int.Parse(ticketLicenseId.Split(';')[0]), Properties.Resources.RES_ACTIVATE_NOT_FOUND_DONGLE_MSG,
                             new List<string>() { firmCd.ToString(), actContainer, ticketLicenseId });
                     }
                 }
@@ -1541,7 +1542,7 @@ namespace License
 
                 if (!ret)
                 {
-                    throw new ActivateErrException(ticket, extractedKind, serial, container.isDongle(), "", int.Parse(ticketLicenseId), Properties.Resources.RES_ACTIVATE_NOT_FOUND_CONTAINER_MSG,
+                    throw new ActivateErrException(ticket, extractedKind, serial, container.isDongle(), "", int.Parse(ticketLicenseId.Split(';')[0]), Properties.Resources.RES_ACTIVATE_NOT_FOUND_CONTAINER_MSG,
                         new List<string>() { firmCd.ToString(), actContainer, serial2, ticketLicenseId }
                         );
                 }
@@ -1565,7 +1566,7 @@ namespace License
                         e.Append("status:");
                         e.Append("message：GetLicenses null");
                     }
-                    throw new ActivateErrException(ticket, extractedKind, serial, container.isDongle(), "", int.Parse(ticketLicenseId), Properties.Resources.RES_ACTIVATE_UPDATE_ERR_MSG, new List<string>() { firmCd.ToString(), actContainer, serial2, ticketLicenseId, (res2 != null) ? res2.returnmessage.internalerrortext : Properties.Resources.RES_INTERNET_ERR_MSG });
+                    throw new ActivateErrException(ticket, extractedKind, serial, container.isDongle(), "", int.Parse(ticketLicenseId.Split(';')[0]), Properties.Resources.RES_ACTIVATE_UPDATE_ERR_MSG, new List<string>() { firmCd.ToString(), actContainer, serial2, ticketLicenseId, (res2 != null) ? res2.returnmessage.internalerrortext : Properties.Resources.RES_INTERNET_ERR_MSG });
                 }
                 else
                 {
@@ -1586,7 +1587,7 @@ namespace License
                         e.Append("status:");
                         e.Append("message：GetLicenseUpdateAgain null");
                     }
-                    throw new ActivateErrException(ticket, extractedKind, serial, container.isDongle(), "", int.Parse(ticketLicenseId), Properties.Resources.RES_ACTIVATE_UPDATEAGAIN_ERR_MSG, new List<string>() { firmCd.ToString(), actContainer, serial2, updateCnt, (resAgain != null) ? resAgain.returnmessage.internalerrortext : Properties.Resources.RES_INTERNET_ERR_MSG });
+                    throw new ActivateErrException(ticket, extractedKind, serial, container.isDongle(), "", int.Parse(ticketLicenseId.Split(';')[0]), Properties.Resources.RES_ACTIVATE_UPDATEAGAIN_ERR_MSG, new List<string>() { firmCd.ToString(), actContainer, serial2, updateCnt, (resAgain != null) ? resAgain.returnmessage.internalerrortext : Properties.Resources.RES_INTERNET_ERR_MSG });
                 }
                 update = resAgain.result.content;
             }
@@ -1598,7 +1599,7 @@ namespace License
 
             if (!ret && !updateAgain )
             {
-                throw new ActivateErrException(ticket, extractedKind, serial, container.isDongle(), "", int.Parse(ticketLicenseId), Properties.Resources.RES_ACTIVATE_UPDATE_IMPORT_ERR_MSG,
+                throw new ActivateErrException(ticket, extractedKind, serial, container.isDongle(), "", int.Parse(ticketLicenseId.Split(';')[0]), Properties.Resources.RES_ACTIVATE_UPDATE_IMPORT_ERR_MSG,
                     new List<string>() { firmCd.ToString(), actContainer, serial2, ticketLicenseId }
                 );
             }
@@ -1612,7 +1613,7 @@ namespace License
 
             if (!ret)
             {
-                throw new ActivateErrException(ticket, extractedKind, serial, container.isDongle(), "", int.Parse(ticketLicenseId), Properties.Resources.RES_ACTIVATE_OUT_RECIP_ERR_MSG,
+                throw new ActivateErrException(ticket, extractedKind, serial, container.isDongle(), "", int.Parse(ticketLicenseId.Split(';')[0]), Properties.Resources.RES_ACTIVATE_OUT_RECIP_ERR_MSG,
                     new List<string>() { firmCd.ToString(), actContainer, updatedSerial, ticketLicenseId, updateCnt }
                 );
             }
@@ -1631,7 +1632,7 @@ namespace License
                     wk.Append("message：ConfirmLicenseUpdate null");
                 }
 
-                throw new ActivateErrException(ticket, extractedKind, serial, container.isDongle(), "", int.Parse(ticketLicenseId), Properties.Resources.RES_ACTIVATE_IMP_RECIP_ERR_MSG,
+                throw new ActivateErrException(ticket, extractedKind, serial, container.isDongle(), "", int.Parse(ticketLicenseId.Split(';')[0]), Properties.Resources.RES_ACTIVATE_IMP_RECIP_ERR_MSG,
                     new List<string>() { firmCd.ToString(), actContainer, updatedSerial, ticketLicenseId, updateCnt, (updateStatus != null) ? updateStatus.returnmessage.internalerrortext : Properties.Resources.RES_INTERNET_ERR_MSG }
                 );
             }

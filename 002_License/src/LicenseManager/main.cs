@@ -249,6 +249,9 @@ namespace LicenseManager
             Application.EnableVisualStyles();
             // テキストレンダリングを、GDI+(テキストの描画を行うための技術)で行う(ユーザー定義コントロールを作成する)
             Application.SetCompatibleTextRenderingDefault(false);
+            // 会社コードなどの設定を読み込んでから、ライセンス状態確認の画面を開く
+            global::License.WizardSetting.GenerateInstance("0", "0", "0", "", "1", "", "0");
+            Application.Run(new frmLicenseManager());
         }
     }
 }
