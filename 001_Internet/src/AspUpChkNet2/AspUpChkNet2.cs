@@ -7,9 +7,10 @@ using System.Xml;
 
 using AspUpChkNet2.Classes;
 using AspUpChkNet2.XmlClasses;
-using AspUpChkNet2.Internet;
+using Internet;
 using AspUpChkNet2.Upd;
-using AspUpChkNet2.api;
+using api;
+using License;
 
 
 namespace AspUpChkNet2
@@ -521,8 +522,7 @@ namespace AspUpChkNet2
                             {
                                 retVersionUp = true;
                             }
-
-                            if (MasterInstallVerRevision > ClientRevision)
+                            else if (MasterInstallVerFM == ClientFM && MasterInstallVerRevision > ClientRevision)
                             {
                                 retReInstallFlag = true;
                             }
@@ -576,8 +576,7 @@ namespace AspUpChkNet2
                                 {
                                     retFlag = true;
                                 }
-
-                                if (CheckRevision > ClientRevision)
+                                else if (CheckFM == ClientFM && CheckRevision > ClientRevision)
                                 {
                                     retFlag = true;
                                 }
@@ -621,7 +620,7 @@ namespace AspUpChkNet2
                 {
                     // サポートサービスの有効性がない場合で動作保証アップデートがある場合は
                     // アップデート実行なので、最新バージョンの表示とセットとインストールフォルダ情報を設定
-                    if (retReInstallFlag)
+                    if (retReInstallFlag || retVersionUp)
                     {
                         upCheck.SetUpFile = "";
                         upCheck.NewVersion = majordata.MasterInstallVer;
@@ -629,7 +628,7 @@ namespace AspUpChkNet2
                     else
                     {
                         upCheck.SetUpFile = "";
-                        upCheck.NewVersion = majordata.MasterInstallVer;
+                        upCheck.NewVersion = "";
                     }
                 }
             }

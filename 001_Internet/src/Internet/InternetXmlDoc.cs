@@ -97,6 +97,7 @@ namespace Internet
         {
             var serialize = new XmlSerializer(typeof(T));
             var xr = GetReaderFromServer(Path, xml_name,im);
+            if (xr == null) return default(T);
 
             T data = (T)serialize.Deserialize(xr);
 

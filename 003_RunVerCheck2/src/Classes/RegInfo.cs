@@ -9,7 +9,7 @@ namespace RunVerCheck2.Classes
         {
             string keyName = "SOFTWARE\\株式会社 quavolin\\アクティベーションウィザード\\InstallPath";
             string outStr = "";
-            RegistryKey key = Registry.LocalMachine.OpenSubKey(keyName, false);
+            RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(keyName, false);
             try
             {
                 if (key != null)
