@@ -41,7 +41,7 @@ namespace BridaNo
                 {
                     // The running instance saved its main window handle, so this instance can ask
                     // that window to come forward and then exit.
-                    SaveHandler save_handle = Serializer.DeSerialize<SaveHandler>("SaveHandler");
+                    SaveHandler save_handle = Classes.Serializer.DeSerialize<SaveHandler>("SaveHandler");
                     if(save_handle != null)
                     {
                         win32api.COPYDATASTRUCT s;
@@ -88,7 +88,7 @@ namespace BridaNo
                 frmMainFrame mf = new frmMainFrame();
                 // Saves this window's handle for later instances to find; it must follow window
                 // creation because Handle creates the window.
-                Serializer.serialize(new SaveHandler(mf.Handle), false);
+                Classes.Serializer.serialize(new SaveHandler(mf.Handle), false);
                 // Runs without a main form, so the loop keeps going until Application.Exit is
                 // called even if the frame is hidden.
                 Application.Run();

@@ -230,14 +230,14 @@ namespace BridaNo
             // mixed selection needs both to pass.
             if (Tickets.Exists(obj => (obj.ProductKbn == 0 || obj.ProductKbn == 1)))
             {
-                bTokenOk = License.BelratiaEcCubeApi.GetEcCubeApi().chkToken(new License.BelratiaApiRequest.checkTokenParam("0", License.BelratiaApiRequest.API_URI.LICENSE));
+                bTokenOk = License.BelratiaEcCubeApi.GetEcCubeApi().chkToken(new License.BelratiaApiRequest.checkTokenParam("0", (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_LS_INT));
             }
 
             if (Tickets.Exists(obj => (obj.ProductKbn == 2)))
             {
                 // The AND keeps an earlier failure: if the LICENSE check failed, a passing AUTH
                 // check does not reset bTokenOk to true.
-                bTokenOk = License.BelratiaEcCubeApi.GetEcCubeApi().chkToken(new License.BelratiaApiRequest.checkTokenParam("0", License.BelratiaApiRequest.API_URI.AUTH)) && bTokenOk;
+                bTokenOk = License.BelratiaEcCubeApi.GetEcCubeApi().chkToken(new License.BelratiaApiRequest.checkTokenParam("0", (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_ESCON)) && bTokenOk;
             }
 
             //トークンチェック

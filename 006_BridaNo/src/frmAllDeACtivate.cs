@@ -180,11 +180,11 @@ namespace BridaNo
                 // Any product class other than PRIME or ESCON is labelled エクシード, so a new class
                 // shows under that label until a branch is added.
                 String str = "エクシード";
-                if (data.productKbn == (int)License.TicketBroker.Ticket.ProdKbn.PRIME)
+                if (data.productKbn == (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_LS)
                 {
                     str = "プライム";
                 }
-                else if (data.productKbn == (int)License.TicketBroker.Ticket.ProdKbn.ESCON)
+                else if (data.productKbn == (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_ESCON)
                 {
                     str = "エスコン";
                 }
@@ -224,17 +224,17 @@ namespace BridaNo
             // エクシードの場合
             if (BridaNo.Classes.XmlDataStore.GetInstanse().VerInfoXml.selectItemByProductCd(productCd) != null)
             {
-                return (int)License.TicketBroker.Ticket.ProdKbn.EXCEED;
+                return (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_LS_INT;
             }
 
             // プライムの場合
             if (BridaNo.Classes.XmlDataStore.GetInstanse().VerInfoXmlP.selectItemByProductCd(productCd) != null)
             {
-                return (int)License.TicketBroker.Ticket.ProdKbn.PRIME;
+                return (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_LS;
             }
 
             // いずれにも当てはまらない場合はエスコンとして返却
-            return (int)License.TicketBroker.Ticket.ProdKbn.ESCON;
+            return (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_ESCON;
         }
 
         /// <summary>
@@ -278,7 +278,7 @@ namespace BridaNo
             // まず、プライムやエクシードのライセンスが存在するかどうかを調べる
             // 存在しない場合はトークンチェック不要
             // ライセンスが存在する場合
-            if (Tikets.Exists(obj => obj.ProductKbn == (int)Ticket.ProdKbn.EXCEED || obj.ProductKbn == (int)Ticket.ProdKbn.PRIME))
+            if (Tikets.Exists(obj => obj.ProductKbn == (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_LS_INT || obj.ProductKbn == (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_LS))
             {
                 // トークンチェックを要求（プライム、エクシードはサーバーに鍵を送信する）
                 chktokenRet = License.BelratiaEcCubeApi.GetEcCubeApi().chkToken(new BelratiaApiRequest.checkTokenParam("0", 0));
@@ -286,7 +286,7 @@ namespace BridaNo
 
             // This check runs after the EXCEED/PRIME check and assigns the same variable, so when
             // both kinds are selected its result is the one tested below.
-            if(Tikets.Exists(obj => obj.ProductKbn == (int)Ticket.ProdKbn.ESCON))
+            if(Tikets.Exists(obj => obj.ProductKbn == (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_ESCON))
             {
                 // 製品区分がエスコンのライセンスが存在する場合もトークンチェックを要求
                 chktokenRet = License.BelratiaEcCubeApi.GetEcCubeApi().chkToken(new BelratiaApiRequest.checkTokenParam("0", 2));

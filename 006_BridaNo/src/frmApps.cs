@@ -27,8 +27,8 @@ namespace BridaNo
         private List<BridaNo.Classes.InstallAppClass> dataActIst = new List<Classes.InstallAppClass>();
         private BridaNo.XmlClasses.AppExeRunAsXml AppRunAsList;
         private List<string> RecDataList = new List<string>();
-        private BridaNo.XmlClasses.VersionInfo data;
-        private BridaNo.XmlClasses.major_data mjdata;
+        private AspUpChkNet2.XmlClasses.VersionInfo data;
+        private AspUpChkNet2.XmlClasses.major_data mjdata;
 
         public frmApps()
         {
@@ -90,7 +90,7 @@ namespace BridaNo
             pKbn = ProductKbn.EXCEED;
 
 
-            if (License.BelratiaEcCubeApi.GetEcCubeApi().chkToken(new License.BelratiaApiRequest.checkTokenParam("0", (int)License.BelratiaApi.PRODUCT_KBN.EXCEED)) == false)
+            if (License.BelratiaEcCubeApi.GetEcCubeApi().chkToken(new License.BelratiaApiRequest.checkTokenParam("0", (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_LS_INT)) == false)
             {
                 pKbn = ProductKbn.ESCON;
             }
@@ -233,7 +233,7 @@ namespace BridaNo
             RecDataList.Clear();
 
             //製品別レジストリ切り替え
-            XmlClasses.major_data mj_data = GetMajor_Data(true, fxgApps.Row);
+            AspUpChkNet2.XmlClasses.major_data mj_data = GetMajor_Data(true, fxgApps.Row);
             if (mj_data != null && mj_data.RegProPath != null && mj_data.RegProPath.IndexOf(".ini") >= 0)
             {
                 var sec = "Recent File List";
@@ -266,7 +266,7 @@ namespace BridaNo
                 {
                     index = 0;
                     count = 0;
-                    regview = Registry.CurrentUser.OpenSubKey(strPath[j]);
+                    regview = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(strPath[j]);
                     while (index < 5 && count <= 10)
                     {
                         try
@@ -300,7 +300,7 @@ namespace BridaNo
             //他の情報
             else if (mj_data != null && mj_data.RegProPath != null && mj_data.RegProPath != "")
             {
-                regview = Registry.CurrentUser.OpenSubKey(mj_data.RegProPath);
+                regview = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(mj_data.RegProPath);
                 while (index < 5 && count <= 10)
                 {
                     try
@@ -510,7 +510,7 @@ namespace BridaNo
                 try  //EdgeUpdateレジストリPath
                 {
                     regPath = @"SOFTWARE\WOW6432Node\Microsoft\EdgeUpdate\Clients\{F3017226-FE2A-4295-8BDF-00C3A9A7E4C5}";
-                    RegistryKey Key = Registry.LocalMachine.OpenSubKey(regPath);
+                    RegistryKey Key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(regPath);
                     cmpVer = (string)Key.GetValue("pv");
                     Key.Close();
                     retVer = cmpVer;
@@ -520,7 +520,7 @@ namespace BridaNo
                     try  //EdgeUpdateレジストリPath-HKCU
                     {
                         regPath = @"Software\Microsoft\EdgeUpdate\Clients\{F3017226-FE2A-4295-8BDF-00C3A9A7E4C5}";
-                        RegistryKey Key = Registry.CurrentUser.OpenSubKey(regPath);
+                        RegistryKey Key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(regPath);
                         cmpVer = (string)Key.GetValue("pv");
                         Key.Close();
                         retVer = cmpVer;
@@ -536,7 +536,7 @@ namespace BridaNo
                 try  //EdgeUpdateレジストリPath
                 {
                     regPath = @"SOFTWARE\Microsoft\EdgeUpdate\Clients\{F3017226-FE2A-4295-8BDF-00C3A9A7E4C5}";
-                    RegistryKey Key = Registry.LocalMachine.OpenSubKey(regPath);
+                    RegistryKey Key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(regPath);
                     cmpVer = (string)Key.GetValue("pv");
                     Key.Close();
                     retVer = cmpVer;
@@ -546,7 +546,7 @@ namespace BridaNo
                     try  //EdgeUpdateレジストリPath-HKCU
                     {
                         regPath = @"Software\Microsoft\EdgeUpdate\Clients\{F3017226-FE2A-4295-8BDF-00C3A9A7E4C5}";
-                        RegistryKey Key = Registry.CurrentUser.OpenSubKey(regPath);
+                        RegistryKey Key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(regPath);
                         cmpVer = (string)Key.GetValue("pv");
                         Key.Close();
                         retVer = cmpVer;
@@ -658,7 +658,7 @@ namespace BridaNo
             try
             {
                 // Webリソースの更新日時を取得
-                DateTime webResourceDT = im.GetFileUpdateDT(sAdUrl + urlParam, ref bResult, ref sErrMsg);
+                DateTime webResourceDT = im.GetFileUpdateDT(sAdUrl + urlParam, out bResult, out sErrMsg);
                 // ローカルに記録された広告設定を取得
                 Classes.LicenseSetting setting = Classes.Serializer.DeSerialize<Classes.LicenseSetting>("LicenseSetting");
                 // 保存設定があるとき
@@ -1231,7 +1231,7 @@ namespace BridaNo
                 // アンインストールレジストリ取得
                 var AppId = installData.AppId;
                 string key = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\" + AppId;
-                RegistryKey regKey = Registry.LocalMachine.OpenSubKey(key, false);
+                RegistryKey regKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(key, false);
                 retUnISPath = (string)regKey.GetValue("UninstallString");
             }
 
@@ -1697,7 +1697,7 @@ namespace BridaNo
             }
             else //未定義、些細なデータだったら、製品別バージョンのURLを変更する。
             {
-                XmlClasses.major_data mj_data = GetMajor_Data(true, fxgApps.Row);
+                AspUpChkNet2.XmlClasses.major_data mj_data = GetMajor_Data(true, fxgApps.Row);
                 if (mj_data != null && mj_data.HenkoURL != null && mj_data.HenkoURL != "")
                 {
                     henkoRireki = mj_data.HenkoURL;
@@ -1720,7 +1720,7 @@ namespace BridaNo
             }
             else //未定義、些細なデータだったら、製品別バージョンのURLを変更する。
             {
-                XmlClasses.major_data mj_data = GetMajor_Data(false, fxgApps.Row);
+                AspUpChkNet2.XmlClasses.major_data mj_data = GetMajor_Data(false, fxgApps.Row);
                 if (mj_data != null && mj_data.FAQ != null && mj_data.FAQ != "")
                 {
                     faq = mj_data.FAQ;
@@ -1743,7 +1743,7 @@ namespace BridaNo
             }
             else //未定義、些細なデータだったら、製品別バージョンのURLを変更する。
             {
-                XmlClasses.major_data mj_data = GetMajor_Data(true, fxgApps.Row);
+                AspUpChkNet2.XmlClasses.major_data mj_data = GetMajor_Data(true, fxgApps.Row);
                 if (mj_data != null && mj_data.Manual != null && mj_data.Manual != "")
                 {
                     manual = mj_data.Manual;
@@ -1755,7 +1755,7 @@ namespace BridaNo
         /// <summary>
         /// バージョン情報取得
         /// </summary>
-        public XmlClasses.major_data GetMajor_Data(bool EqMjVer, int Row)
+        public AspUpChkNet2.XmlClasses.major_data GetMajor_Data(bool EqMjVer, int Row)
         {
             int MjVer = 0;
             try
@@ -2159,7 +2159,7 @@ namespace BridaNo
         {
             // 利用可能な製品で、EXCEED製品ログイン確認
             if (btnKbn == grid_btnkbn.USABLE_PRODUCT &&
-                License.BelratiaEcCubeApi.GetEcCubeApi().chkToken(new License.BelratiaApiRequest.checkTokenParam("0", (int)License.BelratiaApi.PRODUCT_KBN.EXCEED)) == false)
+                License.BelratiaEcCubeApi.GetEcCubeApi().chkToken(new License.BelratiaApiRequest.checkTokenParam("0", (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_LS_INT)) == false)
             {
                 if (MessageBox.Show("お持ちのエクシード製品またはプライム製品を表示するには、エクシード製品またはプライム製品をご購入時にご利用のアカウントでログインしてください。ログインしますか？",
                     "エクシード製品の表示について", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
@@ -2171,13 +2171,13 @@ namespace BridaNo
                     do
                     {
                         dlg = new License.frmLogin();
-                        dlg.ProduckKbn = (int)License.BelratiaApi.PRODUCT_KBN.EXCEED;
+                        dlg.ProduckKbn = (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_LS_INT;
                         dlgRet = dlg.ShowDialog();
                         sRet = Enum.GetName(typeof(System.Windows.Forms.DialogResult), dlgRet);
 
                         if (sRet == "OK")
                         {
-                            if (License.BelratiaEcCubeApi.GetEcCubeApi().chkToken(new License.BelratiaApiRequest.checkTokenParam("0", (int)License.BelratiaApi.PRODUCT_KBN.EXCEED)) == true)
+                            if (License.BelratiaEcCubeApi.GetEcCubeApi().chkToken(new License.BelratiaApiRequest.checkTokenParam("0", (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_LS_INT)) == true)
                             {
                                 // OK & ライセンス取得出来た場合
                                 bLoopEnd = true;
@@ -2223,7 +2223,7 @@ namespace BridaNo
         {
             // 利用可能な製品で、EXCEED製品ログイン確認
             if (btnKbn == grid_btnkbn.USABLE_PRODUCT &&
-                    License.BelratiaEcCubeApi.GetEcCubeApi().chkToken(new License.BelratiaApiRequest.checkTokenParam("0", (int)License.BelratiaApi.PRODUCT_KBN.EXCEED)) == false)
+                    License.BelratiaEcCubeApi.GetEcCubeApi().chkToken(new License.BelratiaApiRequest.checkTokenParam("0", (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_LS_INT)) == false)
             {
                 if (MessageBox.Show("お持ちのエクシード製品またはプライム製品を表示するには、エクシード製品またはプライム製品をご購入時にご利用のアカウントでログインしてください。ログインしますか？",
                     "プライム製品の表示について", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
@@ -2235,13 +2235,13 @@ namespace BridaNo
                     do
                     {
                         dlg = new License.frmLogin();
-                        dlg.ProduckKbn = (int)License.BelratiaApi.PRODUCT_KBN.EXCEED;
+                        dlg.ProduckKbn = (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_LS_INT;
                         dlgRet = dlg.ShowDialog();
                         sRet = Enum.GetName(typeof(System.Windows.Forms.DialogResult), dlgRet);
 
                         if (sRet == "OK")
                         {
-                            if (License.BelratiaEcCubeApi.GetEcCubeApi().chkToken(new License.BelratiaApiRequest.checkTokenParam("0", (int)License.BelratiaApi.PRODUCT_KBN.EXCEED)) == true)
+                            if (License.BelratiaEcCubeApi.GetEcCubeApi().chkToken(new License.BelratiaApiRequest.checkTokenParam("0", (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_LS_INT)) == true)
                             {
                                 // OK & ライセンス取得出来た場合
                                 bLoopEnd = true;
@@ -2288,7 +2288,7 @@ namespace BridaNo
         {
             // 利用可能な製品で、ログイン確認
             if (btnKbn == grid_btnkbn.USABLE_PRODUCT &&
-                    License.BelratiaEcCubeApi.GetEcCubeApi().chkToken(new License.BelratiaApiRequest.checkTokenParam("0", (int)License.BelratiaApi.PRODUCT_KBN.EXCEED)) == false)
+                    License.BelratiaEcCubeApi.GetEcCubeApi().chkToken(new License.BelratiaApiRequest.checkTokenParam("0", (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_LS_INT)) == false)
             {
                 if (MessageBox.Show("お持ちのエクシード製品またはプライム製品を表示するには、エクシード製品またはプライム製品をご購入時にご利用のアカウントでログインしてください。ログインしますか？",
                     "有期ライセンス製品の表示について", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
@@ -2300,13 +2300,13 @@ namespace BridaNo
                     do
                     {
                         dlg = new License.frmLogin();
-                        dlg.ProduckKbn = (int)License.BelratiaApi.PRODUCT_KBN.EXCEED;
+                        dlg.ProduckKbn = (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_LS_INT;
                         dlgRet = dlg.ShowDialog();
                         sRet = Enum.GetName(typeof(System.Windows.Forms.DialogResult), dlgRet);
 
                         if (sRet == "OK")
                         {
-                            if (License.BelratiaEcCubeApi.GetEcCubeApi().chkToken(new License.BelratiaApiRequest.checkTokenParam("0", (int)License.BelratiaApi.PRODUCT_KBN.EXCEED)) == true)
+                            if (License.BelratiaEcCubeApi.GetEcCubeApi().chkToken(new License.BelratiaApiRequest.checkTokenParam("0", (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_LS_INT)) == true)
                             {
                                 // OK & ライセンス取得出来た場合
                                 bLoopEnd = true;
@@ -2355,7 +2355,7 @@ namespace BridaNo
         private void lnkEscon_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             // 利用可能な製品で、ログイン確認
-            if (btnKbn == grid_btnkbn.USABLE_PRODUCT && License.BelratiaEcCubeApi.GetEcCubeApi().chkToken(new License.BelratiaApiRequest.checkTokenParam("0", (int)License.BelratiaApi.PRODUCT_KBN.ESCON)) == false)
+            if (btnKbn == grid_btnkbn.USABLE_PRODUCT && License.BelratiaEcCubeApi.GetEcCubeApi().chkToken(new License.BelratiaApiRequest.checkTokenParam("0", (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_ESCON)) == false)
             {
                 if (MessageBox.Show("お持ちのエスコン製品を表示するには、エスコン製品をご購入時に利用のアカウントでログインしてください。ログインしますか？",
                     "エスコン製品の表示について", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
@@ -2367,13 +2367,13 @@ namespace BridaNo
                     do
                     {
                         dlg = new License.frmLogin();
-                        dlg.ProduckKbn = (int)License.BelratiaApi.PRODUCT_KBN.ESCON;
+                        dlg.ProduckKbn = (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_ESCON;
                         dlgRet = dlg.ShowDialog();
                         sRet = Enum.GetName(typeof(System.Windows.Forms.DialogResult), dlgRet);
 
                         if (sRet == "OK")
                         {
-                            if (License.BelratiaEcCubeApi.GetEcCubeApi().chkToken(new License.BelratiaApiRequest.checkTokenParam("0", (int)License.BelratiaApi.PRODUCT_KBN.ESCON)) == true)
+                            if (License.BelratiaEcCubeApi.GetEcCubeApi().chkToken(new License.BelratiaApiRequest.checkTokenParam("0", (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_ESCON)) == true)
                             {
                                 // OK & ライセンス取得出来た場合
                                 bLoopEnd = true;

@@ -94,14 +94,14 @@ namespace BridaNo
             // The first sign-in always uses the main ID, password and mail, even when the separate
             // product fields are filled in; the product or main credentials go only to the second
             // call.
-            bool ret = ecCube.doLogin(LoginParam, ref retCode, ref preId);
+            bool ret = ecCube.doLogin(LoginParam, out retCode, out preId);
             if (ret == true)
             {
                 // リロード時にAPI取得できないのを想定し、再度取得する。
                 LoginParam = new BelratiaApiRequest.dologinParam(loginId, pwd, "1", 2, mail); //デフォルト0
                 // The second call runs only after the first succeeds, and reuses retCode and
                 // preId, so its result overwrites the first call's values.
-                ret = ecCube.doLogin(LoginParam, ref retCode, ref preId);
+                ret = ecCube.doLogin(LoginParam, out retCode, out preId);
                 if (ret == false)
                 {
                     // Code 8 puts preId into the message and the ID box; it goes into the main ID

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using BridaNo.Classes;
 using LicenseManager;
 using BridaNo.XmlClasses;
+using AspUpChkNet2.XmlClasses;
 using System.Reflection;
 using System.Text;
 using License;
@@ -178,7 +179,8 @@ namespace BridaNo
         {
             // A form must stop being top-level before it can be added to Controls as a child.
             tempfrm.TopLevel = false;
-            tempfrm.Logo_path = GetAppPath2() + "\\res\\logo.png";
+            // Path.Combine: GDI+ under Mono opens the file natively, where MONO_IOMAP does not turn "\\" into "/".
+            tempfrm.Logo_path = System.IO.Path.Combine(GetAppPath2(), "res", "logo.png");
             tempfrm.setLogoImage();
             Controls.Add(tempfrm);
         }
@@ -374,7 +376,7 @@ namespace BridaNo
         {
             string dynamicPath = @"SOFTWARE\株式会社 綜合システム\アクティベーションウィザード\InstallPath";
             string startupPath = "";
-            RegistryKey rKey = Registry.LocalMachine.OpenSubKey(dynamicPath, false);
+            RegistryKey rKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(dynamicPath, false);
             //InstallPathが無かったとき用
             try
             {

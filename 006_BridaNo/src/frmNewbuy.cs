@@ -3,7 +3,7 @@ using System.Drawing;
 using System;
 using System.Windows.Forms;
 using BridaNo.Classes;
-using BridaNo.Internet;
+using Internet;
 using BridaNo.XmlClasses;
 
 namespace BridaNo

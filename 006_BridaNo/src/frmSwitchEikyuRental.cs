@@ -1,4 +1,3 @@
-using Licensing;
 using System;
 using System.Windows.Forms;
 

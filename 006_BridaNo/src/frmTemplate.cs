@@ -401,10 +401,10 @@ namespace BridaNo
             XmlDataStore store = XmlDataStore.GetInstanse();
 
             //出力用FAQデータ
-            XmlClasses.major_data major_info = new XmlClasses.major_data();
+            AspUpChkNet2.XmlClasses.major_data major_info = new AspUpChkNet2.XmlClasses.major_data();
             // The FAQ link is looked up for app code 999 and product code 0; the fixed address
             // stays in use when no entry or an empty FAQ is found.
-            major_info = store.VerInfoXmlP.selectItemByAppCd(AppCd, "1").magor_item.Find(delegate (XmlClasses.major_data obj)
+            major_info = store.VerInfoXmlP.selectItemByAppCd(AppCd, "1").magor_item.Find(delegate (AspUpChkNet2.XmlClasses.major_data obj)
             {
                 return obj.productcd == ProCd;
             });

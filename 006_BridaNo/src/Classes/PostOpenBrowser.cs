@@ -49,7 +49,7 @@ namespace BridaNo.Classes
             // Exception is thrown and nothing is written.
             if (!belratiaEcCubeApi.chkToken(
                 new BelratiaApiRequest.checkTokenParam(
-                    b2AccountUse: "1",
+                    loginKbn: "1",
                     productKbn: productKbn
                 )))
             {
@@ -99,7 +99,7 @@ namespace BridaNo.Classes
             // well.
             if (!belratiaEcCubeApi.chkToken(
                 new BelratiaApiRequest.checkTokenParam(
-                    b2AccountUse: "1",
+                    loginKbn: "1",
                     productKbn: productKbn
                 )))
             {
@@ -118,7 +118,7 @@ namespace BridaNo.Classes
 
             if (!belratiaEcCubeApi.chkToken(
                 new BelratiaApiRequest.checkTokenParam(
-                    b2AccountUse: "1",
+                    loginKbn: "1",
                     productKbn: productKbn
                 )))
             {
@@ -165,7 +165,7 @@ namespace BridaNo.Classes
             File.Delete(instalPath + @"\mypage.html");
             if (!belratiaEcCubeApi.chkToken(
                 new BelratiaApiRequest.checkTokenParam(
-                    b2AccountUse: "1",
+                    loginKbn: "1",
                     productKbn: productKbn
                 )))
             {
@@ -184,7 +184,7 @@ namespace BridaNo.Classes
 
             if (!belratiaEcCubeApi.chkToken(
                 new BelratiaApiRequest.checkTokenParam(
-                    b2AccountUse: "1",
+                    loginKbn: "1",
                     productKbn: productKbn
                 )))
             {
@@ -228,7 +228,7 @@ namespace BridaNo.Classes
             File.Delete(instalPath + @"\onlinstore.html");
             if (!belratiaEcCubeApi.chkToken(
                 new BelratiaApiRequest.checkTokenParam(
-                    b2AccountUse: "1",
+                    loginKbn: "1",
                     productKbn: productKbn
                 )))
             {
@@ -246,7 +246,7 @@ namespace BridaNo.Classes
 
             if(!belratiaEcCubeApi.chkToken(
                 new BelratiaApiRequest.checkTokenParam(
-                    b2AccountUse: "1",
+                    loginKbn: "1",
                     productKbn: productKbn
                 )))
             {
@@ -286,7 +286,7 @@ namespace BridaNo.Classes
             File.Delete(instalPath + @"\onlinstore.html");
             if (!belratiaEcCubeApi.chkToken(
                 new BelratiaApiRequest.checkTokenParam(
-                    b2AccountUse: "1",
+                    loginKbn: "1",
                     productKbn: productKbn
                 )))
             {

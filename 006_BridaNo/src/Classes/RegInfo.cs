@@ -13,7 +13,7 @@ namespace BridaNo.Classes
 
             string installpath = "";
             //レジストリキー取得
-            RegistryKey regkey = Registry.LocalMachine.OpenSubKey(path,false);
+            RegistryKey regkey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(path,false);
             try
             {
                 if (regkey != null)
