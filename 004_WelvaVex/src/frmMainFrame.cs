@@ -914,6 +914,7 @@ namespace WelvaVex
                         }
                         else
                         {
+                            if (LstInstalled.Count == 0) { Environment.Exit(0); }
                             order = new OrderTicket();
                             BelratiaApiResult.ticketIdResult notManOrderResutl = null;
                             ws.EccubeId = LstInstalled[0].EccubeId;
