@@ -284,12 +284,11 @@ namespace BridaNo
                 chktokenRet = License.BelratiaEcCubeApi.GetEcCubeApi().chkToken(new BelratiaApiRequest.checkTokenParam("0", 0));
             }
 
-            // This check runs after the EXCEED/PRIME check and assigns the same variable, so when
-            // both kinds are selected its result is the one tested below.
+            // The AND keeps a failed EXCEED/PRIME check when both kinds are selected.
             if(Tikets.Exists(obj => obj.ProductKbn == (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_ESCON))
             {
                 // 製品区分がエスコンのライセンスが存在する場合もトークンチェックを要求
-                chktokenRet = License.BelratiaEcCubeApi.GetEcCubeApi().chkToken(new BelratiaApiRequest.checkTokenParam("0", 2));
+                chktokenRet = License.BelratiaEcCubeApi.GetEcCubeApi().chkToken(new BelratiaApiRequest.checkTokenParam("0", 2)) && chktokenRet;
             }
 
 

@@ -59,7 +59,8 @@ namespace BridaNo
 			_installerurl = u ;
 			
 			this.lblcomment.Text = "インストーラのダウンロード中です。しばらくお待ちください。";
-			this.pctLoad.Image = Image.FromFile(Classes.RegInfo.getInsatllPath() + @"res\loading.gif");
+			// Path.Combine: GDI+ under Mono opens the file natively, where MONO_IOMAP does not turn "\\" into "/".
+			this.pctLoad.Image = Image.FromFile(Path.Combine(Classes.RegInfo.getInsatllPath(), "res", "loading.gif"));
 			_productKbn = productKbn;
 
 			// The token is checked on the calling thread before the worker starts. On failure the

@@ -67,6 +67,8 @@ namespace BridaNo
 		/// </summary>
 		private void c1BtnCancel_Click(object sender, System.EventArgs e)
 		{
+			// The DialogResult ends ShowDialog; under Mono a modal form ended by Hide alone leaves its owner disabled.
+			this.DialogResult = DialogResult.Cancel;
 			this.Hide();
 		}
 
@@ -74,6 +76,7 @@ namespace BridaNo
 		{
 			// The box text is saved exactly as typed.
 			Classes.Serializer.serialize(new FolderInfo(this.txtDLfolderPass.Text), false);
+			this.DialogResult = DialogResult.OK;
 			this.Hide();
 		}
 

@@ -24,7 +24,8 @@ namespace BridaNo
 		public frmDspLoading()
 		{
 			InitializeComponent();
-			this.pctLoad.Image = Image.FromFile(Classes.RegInfo.getInsatllPath() + @"res\loading.gif");
+			// Path.Combine: GDI+ under Mono opens the file natively, where MONO_IOMAP does not turn "\\" into "/".
+			this.pctLoad.Image = Image.FromFile(System.IO.Path.Combine(Classes.RegInfo.getInsatllPath(), "res", "loading.gif"));
 		}
 
 		/// <summary>
@@ -192,6 +193,8 @@ namespace BridaNo
 		private void bkgDspWrk_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
 		{
 			// Hide rather than Close, so the caller can still read ActivateData or DeActivateData.
+			// The DialogResult ends ShowDialog; under Mono a modal form ended by Hide alone leaves its owner disabled.
+			this.DialogResult = DialogResult.OK;
 			this.Hide();
 		}
 

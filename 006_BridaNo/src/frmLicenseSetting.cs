@@ -38,13 +38,19 @@ namespace BridaNo
 		private void c1BtnCancel_Click(object sender, System.EventArgs e)
 		{
 			// Hides without saving. The checkbox keeps its state until SetSetting runs again.
+			// The DialogResult ends ShowDialog; under Mono a modal form ended by Hide alone leaves its owner disabled.
+			this.DialogResult = DialogResult.Cancel;
 			this.Hide();
 		}
 
 		private void c1BtnOK_Click(object sender, System.EventArgs e)
 		{
-			// Stored as LicenseKbn 1 when checked, 0 otherwise.
-			Classes.Serializer.serialize(new Classes.LicenseSetting(chkNetworkMode.Checked ? 1 : 0), false);
+			// Stored as LicenseKbn 1 when checked, 0 otherwise, keeping the advert settings saved in
+			// the same file.
+			LicenseSetting setting = Classes.Serializer.DeSerialize<LicenseSetting>("LicenseSetting") ?? new LicenseSetting(0);
+			setting.LicenseKbn = chkNetworkMode.Checked ? 1 : 0;
+			Classes.Serializer.serialize(setting, false);
+			this.DialogResult = DialogResult.OK;
 			this.Hide();
 		}
 

@@ -41,7 +41,8 @@ namespace BridaNo
             // Any ActivateKbn other than "1" is shown as releasing.
             lblcomment.Text = ActivateKbn == "1" ? "ライセンス認証中です。" : "ライセンス解除中です。";
             // Throws if the image file is missing, so the dialog cannot be created without it.
-            pctLoad.Image = Image.FromFile(RegInfo.getInsatllPath() + "res\\loading.gif");
+            // Path.Combine: GDI+ under Mono opens the file natively, where MONO_IOMAP does not turn "\\" into "/".
+            pctLoad.Image = Image.FromFile(System.IO.Path.Combine(RegInfo.getInsatllPath(), "res", "loading.gif"));
             Rental = rental;
             RentalUpdate = rentalUpdate;
             AllUninstall = allUninstall;

@@ -104,12 +104,19 @@ namespace BridaNo
                 ret = ecCube.doLogin(LoginParam, out retCode, out preId);
                 if (ret == false)
                 {
-                    // Code 8 puts preId into the message and the ID box; it goes into the main ID
-                    // box even when the failure came from the product credentials.
+                    // Code 8 puts preId into the message and into the ID box the second sign-in
+                    // used: the product ID box when it is ticked, else the main one.
                     if (retCode == 8)
                     {
                         this.lblLoginErrESCON.Text = Properties.Resources.RES_LOGIN_PREID_ERR_MSG.Replace("{0}", preId);
-                        this.c1txtLoginID.Text = preId;
+                        if (chkSameESCON.Checked)
+                        {
+                            this.c1TxtESCONLoginId.Text = preId;
+                        }
+                        else
+                        {
+                            this.c1txtLoginID.Text = preId;
+                        }
                     }
                     else
                     {

@@ -482,9 +482,15 @@ namespace BridaNo
 
         private void StartTimer()
         {
-            // The Elapsed handler runs on a thread-pool thread, not the UI thread, so everything
-            // checkUpate touches on notifyIcon1 is reached from a background thread.
+            // loadForm runs again on each open while logged out; the timer is started only once.
+            if (timer != null)
+            {
+                return;
+            }
+            // SynchronizingObject runs the Elapsed handler on the UI thread: under Mono a tray
+            // balloon shown from a thread-pool thread never appears.
             timer = new System.Timers.Timer(UpDiaSpan);
+            timer.SynchronizingObject = this;
             timer.Elapsed += (s, e) =>
             {
                 // The update check is skipped while a process with this name is running; bUpDia is

@@ -76,6 +76,8 @@ namespace Registry
 
                 var xSerial = new XmlSerializer(typeof(List<PropData.KeyAndValue<TKey, TValue>>));
 
+                // One file access at a time: BridaNo checks both sessions' tokens on two threads at once.
+                lock (locker)
                 using (var wFile = new StreamWriter(fileName, false, new UTF8Encoding(false)))
                 {
                     xSerial.Serialize(wFile, lst);
@@ -108,6 +110,7 @@ namespace Registry
             {
                 var xSerial = new XmlSerializer(typeof(List<PropData.KeyAndValue<TKey, TValue>>));
 
+                lock (locker)
                 using (var reader = new StreamReader(fileName, new UTF8Encoding(false)))
                 {
                     List<PropData.KeyAndValue<TKey, TValue>> lst = (List<PropData.KeyAndValue<TKey, TValue>>)xSerial.Deserialize(reader);
