@@ -333,19 +333,26 @@ namespace Tests
                 Assert.Equal(2, grid.Rows.Count);
                 Press(apps, "lnkPrim_LinkClicked");
                 Assert.Equal(1, grid.Rows.Count);
-                // The ESCON session is not signed in: the question, then License.frmLogin, answered with demo/demo1234.
+                // The ESCON session is not signed in: the question, then License.frmLogin. A code-8 reply keeps
+                // the dialog open with the new id in its id box; the next click signs in.
+                string afterCode8 = null;
+                List<string> code8 = null;
                 List<string> seen = Answering(() => Press(apps, "lnkEscon_LinkClicked"), f =>
                 {
                     if (f is License.frmLogin)
                     {
-                        Field<TextBox>(f, "txtLoginId").Text = "demo";
-                        Field<TextBox>(f, "txtPwd").Text = "demo1234";
+                        Field<TextBox>(f, "txtLoginId").Text = "oldrenamed";
+                        Field<TextBox>(f, "txtPwd").Text = "renamed1234";
+                        code8 = Answering(() => Field<Button>(f, "btnLogin").PerformClick(), m => { if (m != f) m.DialogResult = DialogResult.OK; });
+                        afterCode8 = f.DialogResult + ":" + Field<TextBox>(f, "txtLoginId").Text;
                         Field<Button>(f, "btnLogin").PerformClick();
                     }
                     else f.DialogResult = DialogResult.Yes;
                 });
                 Assert.True(seen.Count == 2 && seen[0].StartsWith("MessageBoxForm:エスコン製品の表示について") && seen[1].StartsWith("frmLogin:"), string.Join("\n", seen));
-                Assert.Equal("demo", BelratiaLoginSession.GetInstanceForESCON().LoginId);
+                Assert.Contains(code8, m => m.StartsWith("MessageBoxForm:" + LicenseManager.Properties.Resources.RES_LOGIN_PREID_ERR_TITLE));
+                Assert.Equal("None:renamed", afterCode8);
+                Assert.Equal("renamed", BelratiaLoginSession.GetInstanceForESCON().LoginId);
                 Assert.Equal(2, grid.Rows.Count);
                 // 認証済み製品を表示: only licensed products.
                 Licences(new LicenseData("doboku", "1", "1", "302", 1, "e1"));

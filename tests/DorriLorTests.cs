@@ -31,6 +31,7 @@ namespace Tests
             }
             var psi = new ProcessStartInfo("mono", "DorriLor.exe " + args) { WorkingDirectory = dir, UseShellExecute = false };
             psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+            psi.EnvironmentVariables["XDG_DATA_HOME"] = dir; // no stored login file from a manual run: the login this test stored in the registry is read
             using (Process p = Process.Start(psi))
             {
                 Assert.True(p.WaitForExit(60000), "DorriLor did not end");

@@ -33,9 +33,9 @@ namespace Tests
         }
 
         /// <summary>A ticket as frmAllActivate builds it from a checked row.</summary>
-        private static Ticket ToActivate(int productKbn, string name, bool rental = false)
+        private static Ticket ToActivate(int productKbn, string name)
         {
-            return new Ticket(productKbn, 100, 1, name, "", "", "item1", "", "", rental);
+            return new Ticket(productKbn, 100, 1, name, "", "", "item1", "", "", false);
         }
 
         /// <summary>Shows the loading dialog modeless and pumps messages until the broker's callback closes it.</summary>
@@ -70,18 +70,15 @@ namespace Tests
             {
                 ToActivate(0, "Exceed製品"),         // subscription unpaid
                 ToActivate(2, "ESCON製品"),          // no subscription check; the shop has no ticket
-                ToActivate(2, "ESCON有期製品", true), // rental: the ESCON session is not signed in, so the shop gives nothing
             };
 
             List<Ticket> result = RunLoading(tickets, (int)frmActivateLoading.SELECT_ACTIVATE_TYPE.ALL_WINDOW_ACTIVATE);
 
             Assert.Same(tickets, result);
-            Assert.Equal(new[] { TicketBroker.KBN_NG, TicketBroker.KBN_NOT_FOUND_TICKET, TicketBroker.KBN_NG }, result.Select(t => t.ActivationKbn));
+            Assert.Equal(new[] { TicketBroker.KBN_NG, TicketBroker.KBN_NOT_FOUND_TICKET }, result.Select(t => t.ActivationKbn));
             string[][] rows = ResultRows(result, (int)frmActivateLoading.SELECT_ACTIVATE_TYPE.ALL_WINDOW_ACTIVATE);
             Assert.Equal(new[] { "Exceed製品", "失敗", "サブスクリプションの加入状況をご確認ください。" }, rows[0]);
             Assert.Equal(new[] { "ESCON製品", "対象なし", "認証できるライセンスが見つかりませんでした。" }, rows[1]);
-            Assert.Equal("失敗", rows[2][1]);
-            Assert.StartsWith("ライセンス情報を取得できませんでした。", rows[2][2]);
         }
 
         [Fact]

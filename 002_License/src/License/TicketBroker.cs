@@ -190,7 +190,6 @@ namespace License
                         if (tk.Rental)
                         {
                             BelratiaApiResult.RentalTicketResult rtn = BelratiaEcCubeApi.GetEcCubeApi().getRentalTicketForCollect(prm, dongleFlg);
-                            if (rtn == null) { _tickets[i].ActivationKbn = newTicketIdList[i].ActivationKbn = upgradeTicketIdList[i].ActivationKbn = KBN_NG; _tickets[i].ErrMsg = "ライセンス情報を取得できませんでした。ログイン状態とインターネットへの接続をご確認ください。"; continue; }
                             // The "1:" and "0:" prefixes are removed from the returned values. If
                             // nothing remains, that means there is no new ticket.
                             newTicketIdList[i].TicketId = rtn.ticketId[0].Replace("1:", "").Replace("0:", "");
@@ -199,7 +198,6 @@ namespace License
                         else
                         {
                             BelratiaApiResult.ticketIdResult rtn = BelratiaEcCubeApi.GetEcCubeApi().getTicketIdForCollect(prm, "1", dongleFlg);
-                            if (rtn == null) { _tickets[i].ActivationKbn = newTicketIdList[i].ActivationKbn = upgradeTicketIdList[i].ActivationKbn = KBN_NG; _tickets[i].ErrMsg = "ライセンス情報を取得できませんでした。ログイン状態とインターネットへの接続をご確認ください。"; continue; }
                             newTicketIdList[i].TicketId = rtn.ticketId[0].Replace("1:", "").Replace("0:", "");
                             newTicketIdList[i].ItemId = rtn.itemIdentification[0].Replace("1:", "").Replace("0:", "");
                             // Index 1 holds the upgrade ticket. It has a "2:" prefix instead of
@@ -783,7 +781,6 @@ namespace License
                     var prm_delM = new BelratiaApiRequest.getTicketIdParamForCollect(collectInfo);
                     var dongleFlg = false;
                     BelratiaApiResult.ticketIdResult rtn = BelratiaEcCubeApi.GetEcCubeApi().getTicketIdForCollect(prm_delM, "3", dongleFlg);
-                    if (rtn == null) { _tickets[i].ActivationKbn = KBN_NG; _tickets[i].ErrMsg = "ライセンス情報を取得できませんでした。ログイン状態とインターネットへの接続をご確認ください。"; continue; }
                     // Here the returned ID overwrites the original ticket directly. No clone is
                     // used.
                     _tickets[i].TicketId = rtn.ticketId[0].Replace("1:", "").Replace("0:", ""); ;
@@ -1074,9 +1071,8 @@ namespace License
                             {
                                 var cds = errBottomTwoDigits[k].Split('-');
                                 // Any ticket in the failed group whose license ID slot is not
-                                // empty is marked NG by its EC ID; one not found counts as an error.
+                                // empty is marked NG by its EC ID. This lookup has no -1 check.
                                 int iTargetErrIndex = _tickets.FindIndex(obj => (obj.EcCubId == ecId[k]));
-                                if (iTargetErrIndex == -1) { errCnt++; continue; }
                                 _tickets[iTargetErrIndex].ActivationKbn = KBN_NG;
                                 _tickets[iTargetErrIndex].ErrMsg = "不明なエラーにより、解除に失敗ました。";
                                 var sb = new StringBuilder();

@@ -35,6 +35,8 @@ namespace License
         public frmLogin()
         {
             InitializeComponent();
+            // Mono keeps each message box as a form owned by this dialog, never disposed; they go with it.
+            FormClosed += (s, e) => { foreach (Form owned in OwnedForms) owned.Dispose(); };
         }
 
         /// <summary>
@@ -88,7 +90,7 @@ namespace License
 
             if(ret)
             {
-                Close();
+                DialogResult = DialogResult.OK;
                 return;
             }
             else if(errCode == 8)
@@ -187,7 +189,6 @@ namespace License
             // 
             // btnLogin
             // 
-            this.btnLogin.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.btnLogin.Location = new System.Drawing.Point(121, 139);
             this.btnLogin.Name = "btnLogin";
             this.btnLogin.Size = new System.Drawing.Size(83, 38);
