@@ -25,7 +25,7 @@ namespace Internet
                 bool success;
                 string errmsg;
                 _xml_all = im.doRequestXml(Path + xml_name + noCachestr,out success,out errmsg);
-                Rslt = 0;
+                if (_xml_all != null) Rslt = 0;
             }
             catch (Exception)
             {
