@@ -54,6 +54,7 @@ namespace Registry
                 sb.Append("fn:AppManager.XmlSerialize ");
                 sb.Append("status:");
                 sb.Append("message："); sb.Append(ex.Message);
+                throw;
             }
         }
 
