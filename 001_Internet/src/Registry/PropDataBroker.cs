@@ -230,7 +230,7 @@ namespace Registry
                 switch (SubKey)
                 {
                     case "inf":
-                        if (record_inf.data.Count() == 0)
+                        if (record_inf.data.Count() == 0 && !File.Exists(_actPath + PropInfoFileName))
                         {
                             return;
                         }
@@ -246,7 +246,7 @@ namespace Registry
                         AppDataManager.XmlSerialize(_actPath, dicInf);
                         break;
                     case "netinf":
-                        if (record_netinf.data.Count() == 0)
+                        if (record_netinf.data.Count() == 0 && !File.Exists(_actPath + PropNetInfoFileName))
                         {
                             return;
                         }
@@ -350,6 +350,6 @@ namespace Registry
             }
         }
 
-        static string SubKey;
+        string SubKey;
     }
 }

@@ -25,7 +25,7 @@ namespace Registry
         private RegistryKey regkey;
 
         private bool _saveFile;
-        private static string SubKey;
+        private string SubKey;
 
         /// <summary>
         /// コンストラクタ
