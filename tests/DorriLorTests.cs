@@ -98,6 +98,15 @@ namespace Tests
         }
 
         [Fact]
+        public void IdAndPasswordWithFormCharactersLogIn()
+        {
+            // '&', '=' and '%' stay in the field they belong to, also on the retry with the new id
+            int status;
+            Assert.True(shop.Login("old&sym", "p&w=1%2B", 0, out status));
+            Assert.Equal("new=sym", License.BelratiaLoginSession.GetInstance().LoginId);
+        }
+
+        [Fact]
         public void RejectedTokenLogsInAgainWithTheStoredPassword()
         {
             LoginDemo();

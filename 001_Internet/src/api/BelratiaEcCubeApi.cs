@@ -84,11 +84,11 @@ namespace api
 
                 ApiSetting apiSetting = ApiSetting.GetInstance();
 
-                // Values go into the form body without URL encoding, so an id or password
-                // containing '&' or '=' changes the fields the server sees.
+                // The id and password are URL encoded in the form body, so '&' or '=' in them
+                // cannot change the fields the server sees.
                 string send = string.Format("loginId={0}&pwd={1}&loginkbn={2}&hostname={3}&CmBoxSerial={4}&ProductCd={5}&FeatureMap={6}",
-                    para.LoginId,
-                    para.Pwd,
+                    Uri.EscapeDataString(para.LoginId ?? ""),
+                    Uri.EscapeDataString(para.Pwd ?? ""),
                     para.LoginKbn,
                     System.Environment.MachineName,
                     "",
@@ -151,8 +151,8 @@ namespace api
                     else if (status == 8)
                     {
                         send = string.Format("loginId={0}&pwd={1}&loginkbn={2}&hostname={3}&CmBoxSerial={4}&ProductCd={5}&FeatureMap={6}",
-                                                res.newloginId,
-                                                para.Pwd,
+                                                Uri.EscapeDataString(res.newloginId ?? ""),
+                                                Uri.EscapeDataString(para.Pwd ?? ""),
                                                 para.LoginKbn,
                                                 System.Environment.MachineName,
                                                 "",

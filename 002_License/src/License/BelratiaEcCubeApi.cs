@@ -107,8 +107,8 @@ namespace License
                 WizardSetting LisSet = WizardSetting.GetInstance();
 
                 System.Text.Encoding encoding = System.Text.Encoding.UTF8; //重要
-                // Only the host name is URL-encoded, as UTF-8; login id, password and mail go into
-                // the query string as given.
+                // The host name is URL-encoded as UTF-8, login id and password by EscapeDataString,
+                // which gives no '+' for doRequest to escape again; mail goes in as given.
                 string hostName = para.ContainerInfo != null ? para.ContainerInfo.HostName : Environment.MachineName;
                 hostName = HttpUtility.UrlEncode(hostName, encoding);  //重要//20161223
                 string parameterStr = string.Format("loginId={0}" +
@@ -118,8 +118,8 @@ namespace License
                                                 "&CmBoxSerial={4}" +
                                                 "&ProductCd={5}" +
                                                 "&FeatureMap={6}",
-                                                para.LoginId,
-                                                para.Pwd,
+                                                Uri.EscapeDataString(para.LoginId ?? ""),
+                                                Uri.EscapeDataString(para.Pwd ?? ""),
                                                 para.LoginKbn,
                                                 hostName,
                                                 para.ContainerInfo != null ? para.ContainerInfo.CmBoxSerial : "",
@@ -194,8 +194,8 @@ namespace License
                                                 "&CmBoxSerial={4}" +
                                                 "&ProductCd={5}" +
                                                 "&FeatureMap={6}",
-                                                resultObject.newloginId,
-                                                para.Pwd,
+                                                Uri.EscapeDataString(resultObject.newloginId ?? ""),
+                                                Uri.EscapeDataString(para.Pwd ?? ""),
                                                 para.LoginKbn,
                                                 hostName,
                                                 para.ContainerInfo != null ? para.ContainerInfo.CmBoxSerial : "",
