@@ -85,7 +85,11 @@ namespace RunVerCheck2.Classes
             // trimmed to avoid an empty last entry.
             uint length = GetPrivateProfileStringByByteArray(null, null, "default", buffer, (uint)buffer.Length, this.filePath);
             // A list longer than the 1024-byte buffer is truncated. With no sections the length is
-            // 0 and the count becomes -1, which throws.
+            // 0 and an empty array is returned.
+            if (length == 0)
+            {
+                return new string[0];
+            }
             return Encoding.Default.GetString(buffer, 0, (int)length - 1).Split('\0');
         }
     }
