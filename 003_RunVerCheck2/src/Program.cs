@@ -355,7 +355,17 @@ namespace RunVerCheck2
                     }
 
                     //元プロセスを終了する
-                    taskKiller(GetParentProcessId().ToString());
+                    try
+                    {
+                        taskKiller(GetParentProcessId().ToString());
+                    }
+                    catch (Exception ex)
+                    {
+                        StringBuilder logEntry = new StringBuilder();
+                        logEntry.Append("元プロセス終了時のエラー");
+                        logEntry.Append("message：" + ex.Message);
+                        LogManager.Write(logEntry.ToString(), "");
+                    }
 
                     frmProgress frm = new frmProgress(UpdateCheckStore, installAppList, izonFileInfoXmlPath, testType);
                     frm.Show();                    
@@ -563,8 +573,8 @@ namespace RunVerCheck2
         }
 
         /// <summary>
-        /// Throws if the process has already exited or the id no longer exists; the caller's try
-        /// does not cover this call.
+        /// Throws if the process has already exited or the id no longer exists; the caller catches
+        /// and logs this.
         /// </summary>
         static void taskKiller(string processId)
         {
