@@ -94,8 +94,9 @@ namespace BridaNo.Classes
             uint r_size = GetPrivateProfileStringByByteArray(null, null, "default", buffer, (uint)buffer.Length, this.filePath);
 
             // Subtracting 1 drops the terminator after the last name, so 4 becomes "A\0B" and
-            // splits into {"A","B"}. With no sections, r_size is 0 and the count -1 makes
-            // GetString throw. Encoding.Default matches the ANSI call.
+            // splits into {"A","B"}. With no sections, r_size is 0 and an empty array is
+            // returned. Encoding.Default matches the ANSI call.
+            if (r_size == 0) return new string[0];
             string _target = Encoding.Default.GetString(buffer, 0, (Int32)r_size - 1);
 
             return _target.Split(new char[] { '\0' });
