@@ -45,7 +45,7 @@ namespace BridaNo
                     if(save_handle != null)
                     {
                         win32api.COPYDATASTRUCT s;
-                        s.dwData = 0;
+                        s.dwData = IntPtr.Zero;
                         s.lpData = "OpenMainFrame";
                         // Length plus one for the terminator; the byte count assumes one byte per
                         // character of the message.

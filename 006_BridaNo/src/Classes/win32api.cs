@@ -17,7 +17,7 @@ namespace BridaNo.Classes
         public const string OPEN_MSG = "OpenMainFrame";
         public struct COPYDATASTRUCT
         {
-            public Int32 dwData;
+            public IntPtr dwData;
             public Int32 cbData;
             /// <summary>
             /// lpData is marshalled as a string pointer, and cbData must give its byte length.
