@@ -170,6 +170,7 @@ namespace BridaNo
 				{
 					writer.Write(response);
 				}
+				_EndState = -1;
 
 
 			}catch(WebException){
