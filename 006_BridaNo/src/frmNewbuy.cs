@@ -57,6 +57,9 @@ namespace BridaNo
         /// </summary>
         ProductKbn pKbn { get; set; }
 
+        private Image storeEnterImage = null;
+        private Image storeLeaveImage = null;
+
         /// <summary>
         /// グリッド初期化
         /// </summary>
@@ -307,8 +310,8 @@ namespace BridaNo
 
         private void fxgProductList_MouseEnterCell(object sender, RowColEventArgs e)
         {
-            Image storeEnterImage = Image.FromFile($@"{RegInfo.getInsatllPath()}res\storeEnter.png");
-            storeEnterImage = DoImageReSize(storeEnterImage, 0.9);
+            if (storeEnterImage == null)
+                storeEnterImage = DoImageReSize(Image.FromFile($@"{RegInfo.getInsatllPath()}res\storeEnter.png"), 0.9);
 
             // Only cart cells on a real row (Row >= 0) get the hover image.
             if (e.Col == (int)grid_col.CartButton && e.Row >= 0)
@@ -320,14 +323,14 @@ namespace BridaNo
 
         private void fxgProductList_MouseLeaveCell(object sender, RowColEventArgs e)
         {
-            Image storeImage = Image.FromFile($@"{RegInfo.getInsatllPath()}res\store.png");
-            storeImage = DoImageReSize(storeImage, 0.9);
+            if (storeLeaveImage == null)
+                storeLeaveImage = DoImageReSize(Image.FromFile($@"{RegInfo.getInsatllPath()}res\store.png"), 0.9);
 
             // Restores the normal store image when the pointer leaves a cart cell.
             if (e.Col == (int)grid_col.CartButton && e.Row >= 0)
             {
                 fxgProductList.SetCellStyle(e.Row, e.Col, this.fxgProductList.Styles["ImageStore"]);
-                fxgProductList.SetCellImage(e.Row, e.Col, storeImage);
+                fxgProductList.SetCellImage(e.Row, e.Col, storeLeaveImage);
             }
         }
 

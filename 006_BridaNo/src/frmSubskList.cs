@@ -19,6 +19,9 @@ namespace BridaNo
         /// </summary>
         private bool bKaiyakuFukaHit = false;
 
+        private Image cartEnterImage = null;
+        private Image cartLeaveImage = null;
+
         public enum ProductKbn
         {
             EXCEED,
@@ -393,9 +396,10 @@ namespace BridaNo
         private void fxgSubList_MouseEnterCell(object sender, RowColEventArgs e)
         {
             //指定サイズに縮小
-            Image image = Image.FromFile(RegInfo.getInsatllPath() + "res\\cartEnter.png");
+            if (cartEnterImage == null)
+                cartEnterImage = DoImageReSize(Image.FromFile(RegInfo.getInsatllPath() + "res\\cartEnter.png"), 0.9);
 
-            image = DoImageReSize(image, 0.9);
+            Image image = cartEnterImage;
 
             if (e.Col == (int)grid_col.CartButton && e.Row >= 0)
             {
@@ -422,9 +426,10 @@ namespace BridaNo
 
         private void fxgSubList_MouseLeaveCell(object sender, RowColEventArgs e)
         {
-            Image image = Image.FromFile(RegInfo.getInsatllPath() + "res\\cart.png");
+            if (cartLeaveImage == null)
+                cartLeaveImage = DoImageReSize(Image.FromFile(RegInfo.getInsatllPath() + "res\\cart.png"), 0.9);
 
-            image = DoImageReSize(image, 0.9);
+            Image image = cartLeaveImage;
 
             if (e.Col == (int)grid_col.CartButton && e.Row >= 0)
             {
