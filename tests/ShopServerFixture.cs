@@ -49,7 +49,6 @@ namespace Tests
         public string UrlCheck { get { return BaseUrl + "ConChk/Connection.html"; } }
         public string UrlEcCubeServer { get { return BaseUrl + "customer/software/"; } }
 
-        /// <summary>The test's own call that sets a subscription paid (or unpaid).</summary>
         /// <summary>Signs in through the library as the login dialogs do (session kind 0, or 2 for ESCON).</summary>
         public bool Login(string id, string pwd, int productKbn, out int status)
         {
@@ -57,6 +56,7 @@ namespace Tests
             return License.BelratiaEcCubeApi.GetEcCubeApi().doLogin(new License.BelratiaApiRequest.dologinParam(id, pwd, "0", productKbn, ""), out status, out message);
         }
 
+        /// <summary>The test's own call that sets a subscription paid (or unpaid).</summary>
         public void SetPaid(string loginId, bool paid)
         {
             Post("stub/setPaid", "loginId=" + loginId + "&paid=" + (paid ? "1" : "0"));
