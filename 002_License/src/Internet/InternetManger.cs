@@ -20,7 +20,7 @@ namespace Internet
     {
         private static InternetManger _InternetManger;
         private InternetSetting _ISetting = null;
-        private DateTime? msgCounter = null;
+        private DateTime? lastMessageDate = null;
 
         /// <summary>
         /// Only the first call's setting is used. Later calls return the existing instance and
@@ -421,9 +421,9 @@ namespace Internet
                 // logged.
                 if (errMsg.Equals("リモート サーバーに接続できません。"))
                 {
-                    // msgCounter holds the date a dialog was last shown. The two messages share
-                    // one once-per-day limit, kept in memory for this instance only.
-                    if (msgCounter == null || !msgCounter.Equals(today))
+                    // lastMessageDate holds the date a dialog was last shown. The two messages
+                    // share one once-per-day limit, kept in memory for this instance only.
+                    if (lastMessageDate == null || !lastMessageDate.Equals(today))
                     {
                         // The hidden TopMost owner keeps the message box above other windows.
                         using (var form = new Form() { TopMost = true })
@@ -431,19 +431,19 @@ namespace Internet
                             MessageBox.Show(form, "弊社サーバーへの接続が確認できません。" + Environment.NewLine + "製品はスタートメニューから直接起動してください。", "quavolin　アクティベーションウィザード", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
 
-                        msgCounter = DateTime.Today;
+                        lastMessageDate = DateTime.Today;
                     }
                 }
                 else if (errMsg.Contains("リモート名を解決できませんでした。"))
                 {
-                    if (msgCounter == null || !msgCounter.Equals(today))
+                    if (lastMessageDate == null || !lastMessageDate.Equals(today))
                     {
                         using (var form = new Form() { TopMost = true })
                         {
                             MessageBox.Show(form, "インターネットへの接続が確認できません。" + Environment.NewLine + "製品はスタートメニューから直接起動してください。", "quavolin　アクティベーションウィザード", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
 
-                        msgCounter = DateTime.Today;
+                        lastMessageDate = DateTime.Today;
                     }
                 }
 
@@ -468,7 +468,7 @@ namespace Internet
         /// <param name="mode"></param>
         public void ProxyInfoControl(string id, string pwd, string mode)
         {
-            bool searchFlg = false;
+            bool saveFile = false;
             Registry.PropDataBroker pData;
             int TARGET = 1; //処理回数
             if (mode == "w" || mode == "d")
@@ -482,21 +482,21 @@ namespace Internet
             {
                 if (mode == "r")
                 {
-                    searchFlg = Registry.AppDataManager.ExistFile(Registry.PropDataBroker.PropNetInfoFileName);
+                    saveFile = Registry.AppDataManager.ExistFile(Registry.PropDataBroker.PropNetInfoFileName);
                 }
                 else
                 {
                     if (i == 0)
                     {
-                        searchFlg = false;//1回目は書き込み
+                        saveFile = false;//1回目は書き込み
                     }
                     else
                     {
-                        searchFlg = true;//2回目はキー存在チェック
+                        saveFile = true;//2回目はキー存在チェック
                     }
                 }
 
-                pData = new Registry.PropDataBroker(searchFlg);
+                pData = new Registry.PropDataBroker(saveFile);
 
                 switch (mode)
                 {

@@ -1,6 +1,7 @@
 namespace License
 {
     using System;
+    using CmCast;
     using static License.TicketService;
 
     /// <summary>ライセンスチケットサポートツール API Request処理</summary>
@@ -74,7 +75,7 @@ namespace License
                 {
                     // ProductKbn values 0 and 1 use the default session; any other value, negative
                     // ones included, uses the ESCON session.
-                    if (this.ProductKbn == 0 || this.ProductKbn == 1)
+                    if (this.ProductKbn == (int)PRODUCT_KBN.PRODUCT_KBN_LS_INT || this.ProductKbn == (int)PRODUCT_KBN.PRODUCT_KBN_LS)
                     {
                         return BelratiaLoginSession.GetInstance();
                     }
@@ -117,7 +118,7 @@ namespace License
                 {
                     // Throws NullReferenceException if OrderTicket is null, for example after the
                     // parameterless constructor.
-                    if (this.OrderTicket.ProductKbn == 0 || this.OrderTicket.ProductKbn == 1)
+                    if (this.OrderTicket.ProductKbn == (int)PRODUCT_KBN.PRODUCT_KBN_LS_INT || this.OrderTicket.ProductKbn == (int)PRODUCT_KBN.PRODUCT_KBN_LS)
                     {
                         return BelratiaLoginSession.GetInstance();
                     }
@@ -154,7 +155,7 @@ namespace License
                 {
                     // Same session choice as getTicketIdParam; OrderTicket has to be set before
                     // Session is read.
-                    if (this.OrderTicket.ProductKbn == 0 || this.OrderTicket.ProductKbn == 1)
+                    if (this.OrderTicket.ProductKbn == (int)PRODUCT_KBN.PRODUCT_KBN_LS_INT || this.OrderTicket.ProductKbn == (int)PRODUCT_KBN.PRODUCT_KBN_LS)
                     {
                         return BelratiaLoginSession.GetInstance();
                     }
@@ -189,7 +190,7 @@ namespace License
             {
                 get
                 {
-                    if (this.ProductKbn == 0 || this.ProductKbn == 1)
+                    if (this.ProductKbn == (int)PRODUCT_KBN.PRODUCT_KBN_LS_INT || this.ProductKbn == (int)PRODUCT_KBN.PRODUCT_KBN_LS)
                     {
                         return BelratiaLoginSession.GetInstance();
                     }
@@ -254,7 +255,7 @@ namespace License
                 {
                     // CollectInfo must be set before Session is read, or it throws
                     // NullReferenceException.
-                    if (this.CollectInfo.ProductKbn == 0 || this.CollectInfo.ProductKbn == 1)
+                    if (this.CollectInfo.ProductKbn == (int)PRODUCT_KBN.PRODUCT_KBN_LS_INT || this.CollectInfo.ProductKbn == (int)PRODUCT_KBN.PRODUCT_KBN_LS)
                     {
                         return BelratiaLoginSession.GetInstance();
                     }
@@ -290,7 +291,7 @@ namespace License
                 get
                 {
                     // Throws NullReferenceException if Collect has not been assigned.
-                    if (this.Collect.ProductKbn == 0 || this.Collect.ProductKbn == 1)
+                    if (this.Collect.ProductKbn == (int)PRODUCT_KBN.PRODUCT_KBN_LS_INT || this.Collect.ProductKbn == (int)PRODUCT_KBN.PRODUCT_KBN_LS)
                     {
                         return BelratiaLoginSession.GetInstance();
                     }
@@ -327,7 +328,7 @@ namespace License
             {
                 get
                 {
-                    if (this.ProductKbn == 0 || this.ProductKbn == 1)
+                    if (this.ProductKbn == (int)PRODUCT_KBN.PRODUCT_KBN_LS_INT || this.ProductKbn == (int)PRODUCT_KBN.PRODUCT_KBN_LS)
                     {
                         return BelratiaLoginSession.GetInstance();
                     }
@@ -367,7 +368,7 @@ namespace License
             {
                 get
                 {
-                    if (this.ProductKbn == 0 || this.ProductKbn == 1)
+                    if (this.ProductKbn == (int)PRODUCT_KBN.PRODUCT_KBN_LS_INT || this.ProductKbn == (int)PRODUCT_KBN.PRODUCT_KBN_LS)
                     {
                         return BelratiaLoginSession.GetInstance();
                     }

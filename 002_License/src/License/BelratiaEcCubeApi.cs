@@ -584,10 +584,8 @@ namespace License
             string parameterStr = string.Format("token={0}", para.Session.SecurityToken);
             string responseText;
             bool isSuccess;
-            XmlReader ret = _netManger.doRequestXmlReader(
+            return _netManger.doRequestXmlReader(
                 _webServerApi, "launcher/app", parameterStr, out isSuccess, out responseText);
-
-            return ret;
         }
 
         //20161014
@@ -659,7 +657,7 @@ namespace License
 
             Internet.Crypt crypt = new Internet.Crypt();
 
-            bool isNewFileCreated = false;
+            bool saveFile = false;
             bool BRETURN = false;
 
 
@@ -680,15 +678,15 @@ namespace License
             {
                 if (mode == "r")
                 {
-                    isNewFileCreated = Registry.AppDataManager.ExistFile(Registry.PropDataBroker.PropInfoFileName);
+                    saveFile = Registry.AppDataManager.ExistFile(Registry.PropDataBroker.PropInfoFileName);
                 }
                 else
                 {
                     // On the first pass i is 0, so the flag is false; on the second it is true.
-                    isNewFileCreated = (i != 0);
+                    saveFile = (i != 0);
                 }
 
-                Registry.PropDataBroker registryKey = new Registry.PropDataBroker(isNewFileCreated);  //レジストリインスタンス化
+                Registry.PropDataBroker registryKey = new Registry.PropDataBroker(saveFile);  //レジストリインスタンス化
                 switch (mode)
                 {
                     case "w":

@@ -131,12 +131,12 @@ namespace License
             /// <returns></returns>
             public BelratiaApiResult.ticketIdResult doOrder()
             {
-                // Fixed to false, so ticket issuing always uses the normal request path of the
-                // shop API.
-                bool isDebug = false;
+                // getTicketId overwrites this by-value argument before reading it, so the value
+                // passed here has no effect.
+                bool logout = false;
 
                 // ライセンスチケットIDを発行
-                return BelratiaEcCubeApi.GetEcCubeApi().getTicketId(new BelratiaApiRequest.getTicketIdParam(this), isDebug);
+                return BelratiaEcCubeApi.GetEcCubeApi().getTicketId(new BelratiaApiRequest.getTicketIdParam(this), logout);
             }
 
             /// <summary>
@@ -144,20 +144,20 @@ namespace License
             /// </summary>
             public void getRental()
             {
-                // Fixed to false, so the rental lookup always uses the normal request path of the
-                // shop API.
-                bool isDebug = false;
+                // getRentalTicket overwrites this by-value argument before reading it, so the
+                // value passed here has no effect.
+                bool logout = false;
 
                 // レンタルチケット情報を取得
                 BelratiaApiResult.RentalTicketResult rentalTicketResult = BelratiaEcCubeApi.GetEcCubeApi().getRentalTicket(
                     new BelratiaApiRequest.getRentalTicketParam(this),
-                    isDebug);
+                    logout);
 
                 // The list is replaced before the status check. A failed or missing reply
                 // therefore leaves an empty list rather than the one from an earlier call, and
                 // IsAvailableRental reports false.
                 this._lstRentalTicket = new List<RentalTicket>();
-                if (rentalTicketResult == null || rentalTicketResult.status != 0)
+                if (rentalTicketResult == null || rentalTicketResult.status != (int)CmCast.E_ERR_KBN.E_ERR_KBN_NONE)
                 {
                     return;
                 }

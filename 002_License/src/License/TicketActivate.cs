@@ -139,10 +139,10 @@ namespace License
 
 
                                         string lifFileName = curdir + "\\" + ws.LifFile;
-                                        byte[] Right;
+                                        byte[] lifBytes;
                                         using (FileStream file = new FileStream(lifFileName, FileMode.Open, FileAccess.Read))
                                         {
-                                            Right = new byte[file.Length];
+                                            lifBytes = new byte[file.Length];
                                             int size = (int)file.Length;
                                             int offset = 0;
                                             // Read may return fewer bytes than asked, so the loop
@@ -150,7 +150,7 @@ namespace License
                                             // end of file is reached.
                                             while (size > 0)
                                             {
-                                                int read = file.Read(Right, offset, size);
+                                                int read = file.Read(lifBytes, offset, size);
                                                 if (read == 0)
                                                 {
                                                     break;

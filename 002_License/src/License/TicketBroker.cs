@@ -149,7 +149,7 @@ namespace License
                         }
 
                         //製品区分が０または１（うまくいけばスキップ)
-                        if (tk.ProductKbn <= 1 && !_tickets[i].SubScComp)
+                        if (tk.ProductKbn <= (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_LS && !_tickets[i].SubScComp)
                         {
                             LogManager.Write("サブスクチェックを開始",LOG_PATH_ACTIVATE);
                             if (!chkSubSc(tk.ProductKbn, tk.ProductCd))
@@ -173,8 +173,8 @@ namespace License
                             continue;
                         }
 
-                        // This is always false here, whatever the value of the dongle parameter.
-                        var dongleFlg = false;
+                        // Passed as logout; neither collect call reads the value passed in.
+                        var logout = false;
                         var collectInfo = new CollectInfo(
                             "",
                             tk.ProductCd.ToString(),
@@ -189,7 +189,7 @@ namespace License
                         // keeps the TicketId it was cloned from.
                         if (tk.Rental)
                         {
-                            BelratiaApiResult.RentalTicketResult rtn = BelratiaEcCubeApi.GetEcCubeApi().getRentalTicketForCollect(prm, dongleFlg);
+                            BelratiaApiResult.RentalTicketResult rtn = BelratiaEcCubeApi.GetEcCubeApi().getRentalTicketForCollect(prm, logout);
                             // The "1:" and "0:" prefixes are removed from the returned values. If
                             // nothing remains, that means there is no new ticket.
                             newTicketIdList[i].TicketId = rtn.ticketId[0].Replace("1:", "").Replace("0:", "");
@@ -197,7 +197,7 @@ namespace License
                         }
                         else
                         {
-                            BelratiaApiResult.ticketIdResult rtn = BelratiaEcCubeApi.GetEcCubeApi().getTicketIdForCollect(prm, "1", dongleFlg);
+                            BelratiaApiResult.ticketIdResult rtn = BelratiaEcCubeApi.GetEcCubeApi().getTicketIdForCollect(prm, "1", logout);
                             newTicketIdList[i].TicketId = rtn.ticketId[0].Replace("1:", "").Replace("0:", "");
                             newTicketIdList[i].ItemId = rtn.itemIdentification[0].Replace("1:", "").Replace("0:", "");
                             // Index 1 holds the upgrade ticket. It has a "2:" prefix instead of
@@ -548,7 +548,7 @@ namespace License
                                                 LogManager.Write("ライセンス認証で結果送信　プロダクトコード：" + data.ProductCd.ToString() +  "　フィーチャ：" + data.FeatureMap.ToString(), LOG_PATH_ACTIVATE);
                                                 wkProcess = "ACTIVATE_SEND_RESULT_TO_ECCUBE_START";
 
-                                                var w_SendResultSucFlg = false;
+                                                var logout = false;
                                                 var hit = (from ticket in item where ((ticket.ProductCd == int.Parse(data.ProductCd)) & (ticket.FeatureMap == data.FeatureMap)) select new { ticket.ProductKbn, ticket.ItemId, ticket.ContainerType.cmactid, ticket.LicenseId, ticket.TicketId, ProductName = ticket.Productname }).ToList();
 
                                                 if (hit.Count() > 0)
@@ -572,7 +572,7 @@ namespace License
                                                     colect.DongleFlg = ((container.isDongle()) ? 1 : 0);
 
                                                     var sendPrm = new BelratiaApiRequest.sendActivateInfoParamForCollect(colect);
-                                                    bool iRpn = BelratiaEcCubeApi.GetEcCubeApi().sendActivateInfoCollect(sendPrm, w_SendResultSucFlg);
+                                                    BelratiaEcCubeApi.GetEcCubeApi().sendActivateInfoCollect(sendPrm, logout);
 
                                                     LogManager.Write("ライセンス認証で結果送信終了　チケットID：" + hit[0].TicketId + "　プロダクトコード：" + data.ProductCd.ToString() + "　フィーチャ：" + data.FeatureMap.ToString(), LOG_PATH_ACTIVATE);
 
@@ -779,8 +779,8 @@ namespace License
 
                     //収集API
                     var prm_delM = new BelratiaApiRequest.getTicketIdParamForCollect(collectInfo);
-                    var dongleFlg = false;
-                    BelratiaApiResult.ticketIdResult rtn = BelratiaEcCubeApi.GetEcCubeApi().getTicketIdForCollect(prm_delM, "3", dongleFlg);
+                    var logout = false;
+                    BelratiaApiResult.ticketIdResult rtn = BelratiaEcCubeApi.GetEcCubeApi().getTicketIdForCollect(prm_delM, "3", logout);
                     // Here the returned ID overwrites the original ticket directly. No clone is
                     // used.
                     _tickets[i].TicketId = rtn.ticketId[0].Replace("1:", "").Replace("0:", ""); ;
@@ -832,7 +832,7 @@ namespace License
                 {
                     LogManager.Write("チケットID：" + item.Key.TicketId + "の解除処理開始", LOG_PATH_DEACTIVATE);
                     string ticketLicenseId = "";
-                    string wkBottomTwoDigits = "";
+                    string wkFT = "";
                     string wkECCUBEID = "";
                     string wkProcess = "START";
 
@@ -846,7 +846,7 @@ namespace License
                         if (cnt > 0)
                         {
                             ticketLicenseId += ";";
-                            wkBottomTwoDigits += ";";
+                            wkFT += ";";
                             wkECCUBEID += ";";
                         }
 
@@ -854,7 +854,7 @@ namespace License
                         ticketLicenseId += iItem.LicenseId.ToString();
                         // This string is kept at the same index as ticketLicenseId and wkECCUBEID,
                         // so the error handler can split all three in step.
-                        wkBottomTwoDigits += string.Concat(iItem.ProductCd, "-", iItem.FeatureMap.ToString());
+                        wkFT += string.Concat(iItem.ProductCd, "-", iItem.FeatureMap.ToString());
                         wkECCUBEID += iItem.EcCubId.ToString();
 
                         cnt++;
@@ -991,7 +991,7 @@ namespace License
 
                                 if (targetTicket != null)
                                 {
-                                    var w_SendResultSucFlg = false;
+                                    var logout = false;
 
                                     LogManager.Write("ライセンス解除で結果送信開始　チケットID：" + targetTicket.TicketId + "　プロダクトコード：" + data.ProductCd.ToString() + "　フィーチャ：" + data.FeatureMap.ToString(),LOG_PATH_DEACTIVATE);
                                     var colect = new CollectInfo();
@@ -1010,26 +1010,26 @@ namespace License
                                     colect.DongleFlg = ((container.isDongle()) ? 1 : 0);
 
                                     var sendPrm = new BelratiaApiRequest.sendActivateInfoParamForCollect(colect);
-                                    bool prtn = BelratiaEcCubeApi.GetEcCubeApi().sendActivateInfoCollect(sendPrm, w_SendResultSucFlg);
+                                    BelratiaEcCubeApi.GetEcCubeApi().sendActivateInfoCollect(sendPrm, logout);
 
                                     LogManager.Write("ライセンス認証で結果送信終了　チケットID：" + targetTicket.TicketId + "　プロダクトコード：" + data.ProductCd.ToString() + "　フィーチャ：" + data.FeatureMap.ToString(), LOG_PATH_DEACTIVATE);
 
                                     LogManager.Write("ライセンス解除完了のため、フラグをたてます。",LOG_PATH_DEACTIVATE);
 
-                                    int iTargetlust9Index = _tickets.FindIndex(obj => (obj.EcCubId == data.EccubeId));
-                                    if (iTargetlust9Index == -1)
+                                    int iTargetDelIndex = _tickets.FindIndex(obj => (obj.EcCubId == data.EccubeId));
+                                    if (iTargetDelIndex == -1)
                                     {
                                         LogManager.Write("ライセンス解除でエラー　該当データがみつからない。　チケットID：不明 プロダクトコード:" + data.ProductCd.ToString() + "　フィーチャー：" + data.FeatureMap.ToString() + "、ECCUBEID：" + data.EccubeId, LOG_PATH_DEACTIVATE);
                                         errCnt++;
                                     }
                                     else
                                     {
-                                        LogManager.Write("ライセンス解除完了を特定、フラグをたてます。ECCUBEID:" + _tickets[iTargetlust9Index].EcCubId, LOG_PATH_DEACTIVATE);
+                                        LogManager.Write("ライセンス解除完了を特定、フラグをたてます。ECCUBEID:" + _tickets[iTargetDelIndex].EcCubId, LOG_PATH_DEACTIVATE);
                                         // OK is set only when no status was recorded. NG or
                                         // NOT-FOUND from earlier steps is kept.
-                                        if (string.IsNullOrEmpty(_tickets[iTargetlust9Index].ActivationKbn))
+                                        if (string.IsNullOrEmpty(_tickets[iTargetDelIndex].ActivationKbn))
                                         {
-                                            _tickets[iTargetlust9Index].ActivationKbn = KBN_OK;
+                                            _tickets[iTargetDelIndex].ActivationKbn = KBN_OK;
                                         }
 
                                         okCnt++;
@@ -1063,13 +1063,13 @@ namespace License
                         errCnt++;
                         prgText("エラーが発生しました。詳細をログに記録します。");
                         var errLicenseIds = ticketLicenseId.Split(';');
-                        var errBottomTwoDigits = wkBottomTwoDigits.Split(';');
+                        var errFTs = wkFT.Split(';');
                         var ecId = wkECCUBEID.Split(';');
                         for (var k = 0; k < errLicenseIds.Length; k++)
                         {
                             if (!string.IsNullOrEmpty(errLicenseIds[k]))
                             {
-                                var cds = errBottomTwoDigits[k].Split('-');
+                                var cds = errFTs[k].Split('-');
                                 // Any ticket in the failed group whose license ID slot is not
                                 // empty is marked NG by its EC ID. This lookup has no -1 check.
                                 int iTargetErrIndex = _tickets.FindIndex(obj => (obj.EcCubId == ecId[k]));
@@ -1397,14 +1397,13 @@ namespace License
 
             var firstSwitch = true;
 
-            var container2 = container;
             var serial2 = serial;
 
             var setting = WizardSetting.GetInstance();
 
             var apiRequest = new GatewayCall(Properties.Settings.Default.UrlServer);
 
-            var codemeter = new CodeMeterWrapper(container2);
+            var codemeter = new CodeMeterWrapper(container);
 
             bool ret;
             JsonReturnType jRet;
@@ -1437,7 +1436,7 @@ namespace License
                     if (firstSwitch && actType != TicketActivate.Operation.Deactivate && actContainerList.Count() == 0)
                     {
                         JsonUpdate resLif;
-                        jRet = apiRequest.GetLicenseInformationFile(container2.firmcode, container2.cmactid, out resLif);
+                        jRet = apiRequest.GetLicenseInformationFile(container.firmcode, container.cmactid, out resLif);
                         if (jRet != JsonReturnType.OK)
                         {
                             //ローカルファイル参照に変更#95699
@@ -1464,7 +1463,6 @@ namespace License
                                         toRead -= b;
                                     }
 
-                                    string str1 = System.Text.Encoding.UTF8.GetString(buffer);
                                     ret = codemeter.RegisterCmActContainerBuffer2(exeFullPath + @"\" + setting.LifFile, firmCd, actContainer, out ctx);
                                 }
 

@@ -93,7 +93,7 @@ namespace License
                 DialogResult = DialogResult.OK;
                 return;
             }
-            else if(errCode == 8)
+            else if(errCode == (int)CmCast.E_ERR_KBN.E_ERR_KBN_OUT_OF_SERIAL)
             {
                 //引継ぎID
                 MessageBox.Show(LicenseManager.Properties.Resources.RES_LOGIN_PREID_ERR_MSG.Replace("{0}",preId)

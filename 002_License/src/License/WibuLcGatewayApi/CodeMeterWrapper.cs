@@ -760,13 +760,11 @@ namespace License.WibuLcGatewayApi
                 NewSerial = "";
                 try
                 {
-                    string json = LicenseInformationFile;
-
                     CmContainer[] cMContainers1 = GetCmContainers(FirmCode, CodeMeterActId, null);
 
                     WibuLicenseManager.WibuLicenseManager WibuLicenseManager = new WibuLicenseManager.WibuLicenseManager(FirmCode, null);
 
-                    WibuLicenseManager.RegisterCmContainer(json);
+                    WibuLicenseManager.RegisterCmContainer(LicenseInformationFile);
 
                     CmContainer[] cMContainers2 = GetCmContainers(FirmCode, CodeMeterActId, null);
 
