@@ -46,7 +46,7 @@ namespace BridaNo
                     {
                         win32api.COPYDATASTRUCT s;
                         s.dwData = IntPtr.Zero;
-                        s.lpData = "OpenMainFrame";
+                        s.lpData = win32api.OPEN_MSG;
                         // Length plus one for the terminator; the byte count assumes one byte per
                         // character of the message.
                         s.cbData = s.lpData.Length + 1;

@@ -228,12 +228,12 @@ namespace BridaNo
 
             // Kinds 0 and 1 are checked against the LICENSE endpoint and kind 2 against AUTH; a
             // mixed selection needs both to pass.
-            if (Tickets.Exists(obj => (obj.ProductKbn == 0 || obj.ProductKbn == 1)))
+            if (Tickets.Exists(obj => (obj.ProductKbn == (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_LS_INT || obj.ProductKbn == (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_LS)))
             {
                 bTokenOk = License.BelratiaEcCubeApi.GetEcCubeApi().chkToken(new License.BelratiaApiRequest.checkTokenParam("0", (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_LS_INT));
             }
 
-            if (Tickets.Exists(obj => (obj.ProductKbn == 2)))
+            if (Tickets.Exists(obj => (obj.ProductKbn == (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_ESCON)))
             {
                 // The AND keeps an earlier failure: if the LICENSE check failed, a passing AUTH
                 // check does not reset bTokenOk to true.

@@ -281,14 +281,14 @@ namespace BridaNo
             if (Tikets.Exists(obj => obj.ProductKbn == (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_LS_INT || obj.ProductKbn == (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_LS))
             {
                 // トークンチェックを要求（プライム、エクシードはサーバーに鍵を送信する）
-                chktokenRet = License.BelratiaEcCubeApi.GetEcCubeApi().chkToken(new BelratiaApiRequest.checkTokenParam("0", 0));
+                chktokenRet = License.BelratiaEcCubeApi.GetEcCubeApi().chkToken(new BelratiaApiRequest.checkTokenParam("0", (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_LS_INT));
             }
 
             // The AND keeps a failed EXCEED/PRIME check when both kinds are selected.
             if(Tikets.Exists(obj => obj.ProductKbn == (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_ESCON))
             {
                 // 製品区分がエスコンのライセンスが存在する場合もトークンチェックを要求
-                chktokenRet = License.BelratiaEcCubeApi.GetEcCubeApi().chkToken(new BelratiaApiRequest.checkTokenParam("0", 2)) && chktokenRet;
+                chktokenRet = License.BelratiaEcCubeApi.GetEcCubeApi().chkToken(new BelratiaApiRequest.checkTokenParam("0", (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_ESCON)) && chktokenRet;
             }
 
 

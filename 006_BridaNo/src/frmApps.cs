@@ -344,12 +344,12 @@ namespace BridaNo
                     string productcd = fxgApps[row.Index, (int)grid_col.ProductCd].ToString();
                     string featuremap = fxgApps[row.Index, (int)grid_col.FeatureMap].ToString();
                     string exe_no = fxgApps[row.Index, (int)grid_col.EXE_NO].ToString();
-                    List<BridaNo.Classes.InstallAppClass> tmpAr = getInstallApps(productcd, featuremap);
-                    if (tmpAr != null && btnKbn == grid_btnkbn.USABLE_PRODUCT)
+                    List<BridaNo.Classes.InstallAppClass> installedApps = getInstallApps(productcd, featuremap);
+                    if (installedApps != null && btnKbn == grid_btnkbn.USABLE_PRODUCT)
                     {
-                        if (tmpAr.Count > 0)
+                        if (installedApps.Count > 0)
                         {
-                            List<BridaNo.Classes.InstallAppClass> multiVer = tmpAr.FindAll(obj => obj.ProductCd == productcd && obj.FeatureMap == featuremap);
+                            List<BridaNo.Classes.InstallAppClass> multiVer = installedApps.FindAll(obj => obj.ProductCd == productcd && obj.FeatureMap == featuremap);
 
                             if (multiVer.Count > 1)
                             {
@@ -501,7 +501,6 @@ namespace BridaNo
         private bool RuntimeReg()
         {
             string regPath = "";
-            string cmpVer = "";
             string retVer = "";
 
             // OSbit数テスト
@@ -511,9 +510,8 @@ namespace BridaNo
                 {
                     regPath = @"SOFTWARE\WOW6432Node\Microsoft\EdgeUpdate\Clients\{F3017226-FE2A-4295-8BDF-00C3A9A7E4C5}";
                     RegistryKey Key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(regPath);
-                    cmpVer = (string)Key.GetValue("pv");
+                    retVer = (string)Key.GetValue("pv");
                     Key.Close();
-                    retVer = cmpVer;
                 }
                 catch
                 {
@@ -521,9 +519,8 @@ namespace BridaNo
                     {
                         regPath = @"Software\Microsoft\EdgeUpdate\Clients\{F3017226-FE2A-4295-8BDF-00C3A9A7E4C5}";
                         RegistryKey Key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(regPath);
-                        cmpVer = (string)Key.GetValue("pv");
+                        retVer = (string)Key.GetValue("pv");
                         Key.Close();
-                        retVer = cmpVer;
                     }
                     catch
                     {
@@ -537,9 +534,8 @@ namespace BridaNo
                 {
                     regPath = @"SOFTWARE\Microsoft\EdgeUpdate\Clients\{F3017226-FE2A-4295-8BDF-00C3A9A7E4C5}";
                     RegistryKey Key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(regPath);
-                    cmpVer = (string)Key.GetValue("pv");
+                    retVer = (string)Key.GetValue("pv");
                     Key.Close();
-                    retVer = cmpVer;
                 }
                 catch
                 {
@@ -547,9 +543,8 @@ namespace BridaNo
                     {
                         regPath = @"Software\Microsoft\EdgeUpdate\Clients\{F3017226-FE2A-4295-8BDF-00C3A9A7E4C5}";
                         RegistryKey Key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(regPath);
-                        cmpVer = (string)Key.GetValue("pv");
+                        retVer = (string)Key.GetValue("pv");
                         Key.Close();
-                        retVer = cmpVer;
                     }
                     catch
                     {
@@ -1143,12 +1138,12 @@ namespace BridaNo
                     string productcd = fxgApps[row.Index, (int)grid_col.ProductCd].ToString();
                     string featuremap = fxgApps[row.Index, (int)grid_col.FeatureMap].ToString();
                     string exe_no = fxgApps[row.Index, (int)grid_col.EXE_NO].ToString();
-                    List<Classes.InstallAppClass> tmpAr = getInstallApps(productcd, featuremap);
-                    if (tmpAr != null && btnKbn == grid_btnkbn.USABLE_PRODUCT)
+                    List<Classes.InstallAppClass> installedApps = getInstallApps(productcd, featuremap);
+                    if (installedApps != null && btnKbn == grid_btnkbn.USABLE_PRODUCT)
                     {
-                        if (tmpAr.Count > 0)
+                        if (installedApps.Count > 0)
                         {
-                            List<Classes.InstallAppClass> multiVer = tmpAr.FindAll(obj => obj.ProductCd == productcd && obj.FeatureMap == featuremap);
+                            List<Classes.InstallAppClass> multiVer = installedApps.FindAll(obj => obj.ProductCd == productcd && obj.FeatureMap == featuremap);
                             if (multiVer.Count > 1)
                             {
                                 if (MessageBox.Show(multiVer[0].ProductName +
@@ -1556,8 +1551,8 @@ namespace BridaNo
             }
             else
             {
-                var rentalDatas = datas.FindAll(obj => obj.ExpiredDate == "");
-                return rentalDatas.Count;
+                var eikyuDatas = datas.FindAll(obj => obj.ExpiredDate == "");
+                return eikyuDatas.Count;
             }
         }
 
@@ -1610,11 +1605,11 @@ namespace BridaNo
             // ライセンスストア取得
             License.LicenseStore lic_store = License.LicenseStore.GetInstanse();
             var datas = lic_store.getLicenseData(productCd, featureMap.ToString());
-            var eikyuDatas = datas.FindAll(obj => obj.ExpiredDate != "");
+            var rentalDatas = datas.FindAll(obj => obj.ExpiredDate != "");
             bool retAns = false;
-            if (eikyuDatas != null)
+            if (rentalDatas != null)
             {
-                retAns = eikyuDatas.Count() > 0;
+                retAns = rentalDatas.Count() > 0;
             }
             return retAns;
         }
@@ -2723,7 +2718,7 @@ namespace BridaNo
                                     int kbn = 0;
                                     if (pKbn == ProductKbn.ESCON)
                                     {
-                                        kbn = 2;
+                                        kbn = (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_ESCON;
                                     }
 
                                     License.CollectInfo cinfo = new License.CollectInfo("", productCd, UInt32.Parse(featureMap), 1, kbn);
@@ -2868,7 +2863,7 @@ namespace BridaNo
                         int prdKbn = 0;
                         if (pKbn == ProductKbn.ESCON)
                         {
-                            prdKbn = 2;
+                            prdKbn = (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_ESCON;
                         }
                         else if (pKbn == ProductKbn.RENTAL)
                         {
@@ -3051,7 +3046,7 @@ namespace BridaNo
                 if (datas.Count > 0)
                 {
                     // 有期ライセンス有効期限画面を開く
-                    frmTimeLimitList frmLimit = new frmTimeLimitList((string)productNM, ProductCd, UInt32.Parse((featureMap)));
+                    frmTimeLimitList frmLimit = new frmTimeLimitList(productNM, ProductCd, UInt32.Parse(featureMap));
                     frmLimit.ShowDialog();
                 }
             }

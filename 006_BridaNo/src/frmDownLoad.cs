@@ -147,20 +147,20 @@ namespace BridaNo
 					}
 				}
 
-				BelratiaLoginSession ils = null ;
+				BelratiaLoginSession session = null ;
 				// Product kind 2 has its own login session, so its token comes from a different
 				// instance.
-				if(_productKbn == 2){
-					ils = License.BelratiaLoginSession.GetInstanceForESCON() ;
+				if(_productKbn == (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_ESCON){
+					session = License.BelratiaLoginSession.GetInstanceForESCON() ;
 
 				}else{
-					ils = License.BelratiaLoginSession.GetInstance();
+					session = License.BelratiaLoginSession.GetInstance();
 
 				}
 
 
 				NameValueCollection parameters = new NameValueCollection();
-                parameters.Add("token", ils.SecurityToken);
+                parameters.Add("token", session.SecurityToken);
 
 				// The whole installer is held in memory first, and the target file is created or
 				// truncated only after the request succeeds.

@@ -168,15 +168,15 @@ namespace BridaNo
 		{
 			if (Classes.XmlDataStore.GetInstanse().VerInfoXml.selectItemByProductCd(productCd) != null)
 			{
-				return 0;
+				return (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_LS_INT;
 			}
 			else if (Classes.XmlDataStore.GetInstanse().VerInfoXmlP.selectItemByProductCd(productCd) != null)
 			{
-				return 1;
+				return (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_LS;
 			}
 			else
 			{
-				return 2;
+				return (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_ESCON;
 			}
 		}
 

@@ -90,7 +90,7 @@ namespace BridaNo
             WizardSetting ecSetting = WizardSetting.GetInstance();
 
             //REST使用の時
-            BelratiaApiRequest.dologinParam LoginParam = new BelratiaApiRequest.dologinParam(c1txtLoginID.Text,c1txtPwd.Text,"1",0,c1TxtUserMail.Text);
+            BelratiaApiRequest.dologinParam LoginParam = new BelratiaApiRequest.dologinParam(c1txtLoginID.Text,c1txtPwd.Text,"1",(int)CmCast.PRODUCT_KBN.PRODUCT_KBN_LS_INT,c1TxtUserMail.Text);
             // The first sign-in always uses the main ID, password and mail, even when the separate
             // product fields are filled in; the product or main credentials go only to the second
             // call.
@@ -98,7 +98,7 @@ namespace BridaNo
             if (ret == true)
             {
                 // リロード時にAPI取得できないのを想定し、再度取得する。
-                LoginParam = new BelratiaApiRequest.dologinParam(loginId, pwd, "1", 2, mail); //デフォルト0
+                LoginParam = new BelratiaApiRequest.dologinParam(loginId, pwd, "1", (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_ESCON, mail); //デフォルト0
                 // The second call runs only after the first succeeds, and reuses retCode and
                 // preId, so its result overwrites the first call's values.
                 ret = ecCube.doLogin(LoginParam, out retCode, out preId);
@@ -106,7 +106,7 @@ namespace BridaNo
                 {
                     // Code 8 puts preId into the message and into the ID box the second sign-in
                     // used: the product ID box when it is ticked, else the main one.
-                    if (retCode == 8)
+                    if (retCode == (int)CmCast.E_ERR_KBN.E_ERR_KBN_OUT_OF_SERIAL)
                     {
                         this.lblLoginErrESCON.Text = Properties.Resources.RES_LOGIN_PREID_ERR_MSG.Replace("{0}", preId);
                         if (chkSameESCON.Checked)
@@ -136,7 +136,7 @@ namespace BridaNo
             }
             else
             {
-                if (retCode == 8)
+                if (retCode == (int)CmCast.E_ERR_KBN.E_ERR_KBN_OUT_OF_SERIAL)
                 {
                     this.lblLoginErr.Text = Properties.Resources.RES_LOGIN_PREID_ERR_MSG.Replace("{0}", preId);
                     this.c1txtLoginID.Text = preId;

@@ -43,9 +43,7 @@ namespace BridaNo
         {
             System.Uri uri = new Uri(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
 
-            String Path = System.IO.Path.GetDirectoryName(uri.LocalPath + Uri.UnescapeDataString(uri.Fragment));
-
-            return Path;
+            return System.IO.Path.GetDirectoryName(uri.LocalPath + Uri.UnescapeDataString(uri.Fragment));
         }
 
         private void loadForm()
@@ -117,8 +115,8 @@ namespace BridaNo
 
                 // Both token checks always run; the single '|' keeps the second call even when the
                 // first succeeds, and either success counts as logged in.
-                ischek = api.chkToken(new License.BelratiaApiRequest.checkTokenParam("1", 0));
-                ischek = api.chkToken(new License.BelratiaApiRequest.checkTokenParam("1", 2)) | ischek;
+                ischek = api.chkToken(new License.BelratiaApiRequest.checkTokenParam("1", (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_LS_INT));
+                ischek = api.chkToken(new License.BelratiaApiRequest.checkTokenParam("1", (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_ESCON)) | ischek;
                 if (ischek == false)
                 {
                     fLogin.Size = this.Size;
@@ -146,7 +144,7 @@ namespace BridaNo
             }
         }
 
-        private void btn1_Click(object sender, EventArgs e)
+        private void notifyIcon1_BalloonTipClicked(object sender, EventArgs e)
         {
             AutoUpDate();
         }
@@ -465,14 +463,13 @@ namespace BridaNo
             // Another process can bring the window forward by sending WM_COPYDATA whose data is
             // the text "OpenMainFrame"; other text is ignored and the message still goes to
             // base.WndProc.
-            const int WM_COPYDATA = 0x4A;
-            if (m.Msg == WM_COPYDATA)
+            if (m.Msg == win32api.WM_COPYDATA)
             {
                 win32api.COPYDATASTRUCT cds;
                 cds = new win32api.COPYDATASTRUCT();
                 Type t = cds.GetType();
                 cds = (win32api.COPYDATASTRUCT)(m.GetLParam(t));
-                if (cds.lpData == "OpenMainFrame")
+                if (cds.lpData == win32api.OPEN_MSG)
                 {
                     OpenMainFrame();
                 }
@@ -510,9 +507,9 @@ namespace BridaNo
             Classes.XmlDataStore xmlDataStore = Classes.XmlDataStore.GetInstanse();
             xmlDataStore.loadVerInfodataPM();
 
-            string message;
+            string svrVer;
             bool bUpMsg, bMstMsg, bUpFileMsg;
-            if (xmlDataStore.checkMenuLaucherUpdate(getMenulauncherVer(), out message, out bUpMsg, out bMstMsg, out bUpFileMsg))
+            if (xmlDataStore.checkMenuLaucherUpdate(getMenulauncherVer(), out svrVer, out bUpMsg, out bMstMsg, out bUpFileMsg))
             {
                 int nLocalVerMajor = 0;
                 string[] sVerInfo = getMenulauncherVer().Split('.');
@@ -531,24 +528,24 @@ namespace BridaNo
                 if (bUpMsg)
                 {
                     notifyIcon1.BalloonTipTitle = obj.MsgTitle;
-                    notifyIcon1.BalloonTipText = message + obj.MsgTextUp;
+                    notifyIcon1.BalloonTipText = svrVer + obj.MsgTextUp;
 
                     // A new handler is added each time an update balloon is shown, so after n such
-                    // balloons one click calls btn1_Click, and thus AutoUpDate, n times.
-                    notifyIcon1.BalloonTipClicked += new System.EventHandler(this.btn1_Click);
+                    // balloons one click calls notifyIcon1_BalloonTipClicked, and thus AutoUpDate, n times.
+                    notifyIcon1.BalloonTipClicked += new System.EventHandler(this.notifyIcon1_BalloonTipClicked);
 
                     
                 }
                 else if (bMstMsg)
                 {
                     notifyIcon1.BalloonTipTitle = obj.MsgTitle;
-                    notifyIcon1.BalloonTipText = message + obj.MsgTextMst;
+                    notifyIcon1.BalloonTipText = svrVer + obj.MsgTextMst;
 
                 }
                 else if (bUpFileMsg)
                 {
                     notifyIcon1.BalloonTipTitle = obj.MsgTitle;
-                    notifyIcon1.BalloonTipText = message + obj.MsgTextMst;
+                    notifyIcon1.BalloonTipText = svrVer + obj.MsgTextMst;
 
                 }
                 notifyIcon1.ShowBalloonTip(500);

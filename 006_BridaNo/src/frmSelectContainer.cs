@@ -54,22 +54,22 @@ namespace BridaNo
 		/// </summary>
 		public void SetText(bool Activate)
 		{
-			string s1="";
-			string s2 = "";
+			string question="";
+			string cancelText = "";
 
 			if(Activate)
 			{
-				s1 = "どちらの認証を行いますか？";
-				s2 = "認証しない";
+				question = "どちらの認証を行いますか？";
+				cancelText = "認証しない";
 			}
 			else
 			{
-				s1 = "どちらの認証を解除しますか？";
-				s2 = "解除しない";
+				question = "どちらの認証を解除しますか？";
+				cancelText = "解除しない";
 			}
 
-			lblQ.Text = s1;
-			lnkCancel.Text = s2;
+			lblQ.Text = question;
+			lnkCancel.Text = cancelText;
 
 		}
 

@@ -399,8 +399,6 @@ namespace BridaNo
             if (cartEnterImage == null)
                 cartEnterImage = DoImageReSize(Image.FromFile(RegInfo.getInsatllPath() + "res\\cartEnter.png"), 0.9);
 
-            Image image = cartEnterImage;
-
             if (e.Col == (int)grid_col.CartButton && e.Row >= 0)
             {
                 if (int.Parse(fxgSubList[e.Row, (int)grid_col.NotUpdateFlg].ToString()) != 0)
@@ -415,7 +413,7 @@ namespace BridaNo
                 // The same rules as the click handler decide which cells swap to the highlighted
                 // cart image; MouseLeaveCell restores the normal one.
                 fxgSubList.SetCellStyle(e.Row, e.Col, fxgSubList.Styles["ImageCart"]);
-                fxgSubList.SetCellImage(e.Row, e.Col, image);
+                fxgSubList.SetCellImage(e.Row, e.Col, cartEnterImage);
             }
         }
 
@@ -429,8 +427,6 @@ namespace BridaNo
             if (cartLeaveImage == null)
                 cartLeaveImage = DoImageReSize(Image.FromFile(RegInfo.getInsatllPath() + "res\\cart.png"), 0.9);
 
-            Image image = cartLeaveImage;
-
             if (e.Col == (int)grid_col.CartButton && e.Row >= 0)
             {
                 if (int.Parse(fxgSubList[e.Row, (int)grid_col.NotUpdateFlg].ToString()) != 0)
@@ -443,7 +439,7 @@ namespace BridaNo
                     return;
 
                 fxgSubList.SetCellStyle(e.Row, e.Col, fxgSubList.Styles["ImageCart"]);
-                fxgSubList.SetCellImage(e.Row, e.Col, image);
+                fxgSubList.SetCellImage(e.Row, e.Col, cartLeaveImage);
             }
         }
 

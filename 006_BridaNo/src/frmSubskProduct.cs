@@ -21,7 +21,7 @@ namespace BridaNo
             // 製品情報を再取得
             f.setDspData();
             // 未更新分の製品があるときは一括更新選択画面表示
-            if (BridaNo.Classes.XmlDataStore.GetInstanse().all_data.Subsk.GetSubskInfo(0).subsk_detail.Exists(obj => obj.NotUpdateFlg == 0))
+            if (BridaNo.Classes.XmlDataStore.GetInstanse().all_data.Subsk.GetSubskInfo((int)ProductKbn.EXCEED).subsk_detail.Exists(obj => obj.NotUpdateFlg == 0))
             {
                 // Any detail with NotUpdateFlg 0 counts as unrenewed and routes through the
                 // bulk-or-select choice; otherwise the list opens directly.

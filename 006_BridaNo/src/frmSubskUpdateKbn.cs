@@ -31,7 +31,7 @@ namespace BridaNo
                 var all_data = Classes.XmlDataStore.GetInstanse().all_data;
                 // Any exception while opening the cart, including missing subscription data, is
                 // treated as an expired session.
-                pcPostOpenBrowserUp.Cart(all_data.Subsk.GetSubskInfo(0).AllCartUrl, 0, "");
+                pcPostOpenBrowserUp.Cart(all_data.Subsk.GetSubskInfo((int)ProductKbn.EXCEED).AllCartUrl, 0, "");
             }
             catch (Exception)
             {

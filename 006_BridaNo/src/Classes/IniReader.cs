@@ -68,12 +68,12 @@ namespace BridaNo.Classes
         public string getValueString(string section, string key)
         {
             // A value longer than 1023 characters is truncated to fit the buffer.
-            var bufferSize = new StringBuilder(1024);
+            var buffer = new StringBuilder(1024);
 
             // The empty default means a missing section or key comes back as "".
-            GetPrivateProfileString(section, key, "", bufferSize, Convert.ToUInt32(bufferSize.Capacity), this.filePath);
+            GetPrivateProfileString(section, key, "", buffer, Convert.ToUInt32(buffer.Capacity), this.filePath);
 
-            return bufferSize.ToString();
+            return buffer.ToString();
 
         }
         public int getValueInt(string section, string key)

@@ -57,7 +57,7 @@ namespace BridaNo.Classes
             }
             // productKbn 2 uses the separate ESCON session. Every other value uses the default
             // session.
-            BelratiaLoginSession itkl = productKbn != 2 ? BelratiaLoginSession.GetInstance() : BelratiaLoginSession.GetInstanceForESCON();
+            BelratiaLoginSession session = productKbn != (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_ESCON ? BelratiaLoginSession.GetInstance() : BelratiaLoginSession.GetInstanceForESCON();
 
             // If the registry lookup fails the install path is "", so the posts folder is created
             // relative to the working directory.
@@ -79,7 +79,7 @@ namespace BridaNo.Classes
             // Every value inserted into the script goes through EscapeJs. Unescaped text could
             // break out of the quoted literal.
             strStream.WriteLine(@"                $('<form/>', {action: '" + EscapeJs(url) + "', method: 'post'})");
-            strStream.WriteLine(@"            .append($('<input/>', {type: 'hidden', name: 'token', value: '" + EscapeJs(itkl.SecurityToken) + "'}))");
+            strStream.WriteLine(@"            .append($('<input/>', {type: 'hidden', name: 'token', value: '" + EscapeJs(session.SecurityToken) + "'}))");
             strStream.WriteLine(@"            .append($('<input/>', {type: 'hidden', name: 'LicenseId', value: '" + EscapeJs(productId) + "'}))");
             strStream.WriteLine(@"            .appendTo(document.body)");
             strStream.WriteLine(@"            .submit();");
@@ -124,7 +124,7 @@ namespace BridaNo.Classes
             {
                 throw new Exception();
             }
-            BelratiaLoginSession itkl = productKbn != 2 ? BelratiaLoginSession.GetInstance() : BelratiaLoginSession.GetInstanceForESCON();
+            BelratiaLoginSession session = productKbn != (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_ESCON ? BelratiaLoginSession.GetInstance() : BelratiaLoginSession.GetInstanceForESCON();
 
             string instalPath = RegInfo.getInsatllPath() + "posts/";
 
@@ -136,7 +136,7 @@ namespace BridaNo.Classes
             // マイページ開く
 
 
-            String pageValue = productKbn != 2 ? "weblicense" : "escon";
+            String pageValue = productKbn != (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_ESCON ? "weblicense" : "escon";
 
             Encoding enc = Encoding.GetEncoding("UTF-8");
             StreamWriter strStream = new StreamWriter(instalPath + @"\mypage.html", false, enc);
@@ -147,7 +147,7 @@ namespace BridaNo.Classes
             strStream.WriteLine(@"         <script>");
             strStream.WriteLine(@"             $(document).ready( function(){");
             strStream.WriteLine(@"                $('<form/>', {action: '" + EscapeJs(url) + "', method: 'post'})");
-            strStream.WriteLine(@"            .append($('<input/>', {type: 'hidden', name: 'token', value: '" + EscapeJs(itkl.SecurityToken) + "'}))");
+            strStream.WriteLine(@"            .append($('<input/>', {type: 'hidden', name: 'token', value: '" + EscapeJs(session.SecurityToken) + "'}))");
             if (b2AccountUse)
             {
                 strStream.WriteLine(@"            .append($('<input/>', {type: 'hidden', name: 'page', value: '" + EscapeJs(pageValue) + "'}))");
@@ -191,7 +191,7 @@ namespace BridaNo.Classes
                 throw new Exception();
             }
 
-            BelratiaLoginSession itkl = productKbn != 2 ? BelratiaLoginSession.GetInstance() : BelratiaLoginSession.GetInstanceForESCON();
+            BelratiaLoginSession session = productKbn != (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_ESCON ? BelratiaLoginSession.GetInstance() : BelratiaLoginSession.GetInstanceForESCON();
 
             string instalPath = RegInfo.getInsatllPath() + "posts/";
 
@@ -209,7 +209,7 @@ namespace BridaNo.Classes
             strStream.WriteLine(@"         <script>");
             strStream.WriteLine(@"             $(document).ready( function(){");
             strStream.WriteLine(@"                $('<form/>', {action: '" + EscapeJs(url) + "', method: 'post'})");
-            strStream.WriteLine(@"            .append($('<input/>', {type: 'hidden', name: 'token', value: '" + EscapeJs(itkl.SecurityToken) + "'}))");
+            strStream.WriteLine(@"            .append($('<input/>', {type: 'hidden', name: 'token', value: '" + EscapeJs(session.SecurityToken) + "'}))");
             // The productid field is posted only for a non-empty productId.
             if (productId != "")
             {
@@ -252,7 +252,7 @@ namespace BridaNo.Classes
             {
                 throw new Exception();
             }
-            BelratiaLoginSession itkl = productKbn != 2 ? BelratiaLoginSession.GetInstance() : BelratiaLoginSession.GetInstanceForESCON();
+            BelratiaLoginSession session = productKbn != (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_ESCON ? BelratiaLoginSession.GetInstance() : BelratiaLoginSession.GetInstanceForESCON();
 
             string instalPath = RegInfo.getInsatllPath() + "posts/";
 
@@ -272,7 +272,7 @@ namespace BridaNo.Classes
             strStream.WriteLine(@"         <script>");
             strStream.WriteLine(@"             $(document).ready( function(){");
             strStream.WriteLine(@"                $('<form/>', {action: '" + EscapeJs(url) + "', method: 'post'})");
-            strStream.WriteLine(@"            .append($('<input/>', {type: 'hidden', name: 'token', value: '" + EscapeJs(itkl.SecurityToken) + "'}))");
+            strStream.WriteLine(@"            .append($('<input/>', {type: 'hidden', name: 'token', value: '" + EscapeJs(session.SecurityToken) + "'}))");
             strStream.WriteLine(@"            .appendTo(document.body)");
             strStream.WriteLine(@"            .submit();");
             strStream.WriteLine(@"                });");

@@ -211,15 +211,15 @@ namespace BridaNo.Classes
             EsconMenu = null;
             ExceedMenu = null;
 
-            // Both catalogues are fetched in parallel. subtask1 fills ExceedMenu and subtask2
+            // Both catalogues are fetched in parallel. loadExceedMenu fills ExceedMenu and loadEsconMenu
             // fills EsconMenu; each writes only its own field, and WaitAll makes both writes
             // visible before the merge.
-            Task taskEscon = new Task(subtask1);
-            taskEscon.Start();
-            Task taskExceed = new Task(subtask2);
+            Task taskExceed = new Task(loadExceedMenu);
             taskExceed.Start();
+            Task taskEscon = new Task(loadEsconMenu);
+            taskEscon.Start();
 
-            Task.WaitAll(taskEscon, taskExceed);
+            Task.WaitAll(taskExceed, taskEscon);
 
 
             _all_data = new MenuLauncher();
@@ -382,15 +382,15 @@ namespace BridaNo.Classes
             }
         }
 
-        private void subtask1()
+        private void loadExceedMenu()
         {
-            // Source selector 0 is used for the Exceed catalogue; subtask2 uses 2 for Escon.
+            // Source selector 0 is used for the Exceed catalogue; loadEsconMenu uses 2 for Escon.
             ExceedMenu = objMenu.generateClass<MenuLauncher>("", "", Internet.InternetManger.GetInstance(), 0);
 
 
         }
 
-        private void subtask2()
+        private void loadEsconMenu()
         {
             // 2. Escon頒布版の取得
             EsconMenu = objMenu.generateClass<MenuLauncher>("", "", Internet.InternetManger.GetInstance(), 2);

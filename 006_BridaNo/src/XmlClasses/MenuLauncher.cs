@@ -58,7 +58,7 @@ namespace BridaNo.XmlClasses
         public XmlReader GetReaderFromServer(string Path, string xml_name, Internet.InternetManger im, int productKbn)
         {
             XmlReader reader = null;
-            string currentTime = "?noCache=" + DateTime.Now.ToString("yyyyMMddHHmmss");
+            string noCache = "?noCache=" + DateTime.Now.ToString("yyyyMMddHHmmss");
             try
             {
                 bool b2AccountUse = false;
