@@ -221,9 +221,9 @@ namespace AspUpChkNet2
                     break;
                 case (1):
                 case (2):
-                    bool Chcek = false;
+                    bool logout = false;
                     BelratiaApiRequest.checkOptSubscriptionParam pramOpt = new BelratiaApiRequest.checkOptSubscriptionParam(0);
-                    bCheck = (ecCubeApi.checkOptSubscription(pramOpt, Chcek).status == 0);
+                    bCheck = (ecCubeApi.checkOptSubscription(pramOpt, logout).status == 0);
                     break;
             }
             if (bCheck == false)
@@ -317,7 +317,6 @@ namespace AspUpChkNet2
             bool retReInstallFlag = false;
             bool retVersionUp = false;
             string[] VServers = null;
-            string VInstallerFM = "";
 
             try
             {
@@ -325,8 +324,7 @@ namespace AspUpChkNet2
                 ClientMajor = Int32.Parse(part[0]);
                 if (part.Length >= 2)
                 {
-                    VInstallerFM = part[1];
-                    ClientMinor = Int32.Parse(VInstallerFM);
+                    ClientMinor = Int32.Parse(part[1]);
                 }
 
                 if (part.Length >= 3)
@@ -752,7 +750,7 @@ namespace AspUpChkNet2
             InternetManger im = InternetManger.GetInstance();
             BelratiaEcCubeApi ecCubeApi = BelratiaEcCubeApi.GetEcCubeApi();
 
-            bool ret2 = false;
+            bool logout = false;
 
             bool bCheck = false;
             try
@@ -776,7 +774,7 @@ namespace AspUpChkNet2
                 {
                     BelratiaApiRequest.checkOptSubscriptionParam pramOpt = new BelratiaApiRequest.checkOptSubscriptionParam(0);
                     BelratiaApiResult.checkOptSubscriptionResult resi;
-                    resi = ecCubeApi.checkOptSubscription(pramOpt, ret2);
+                    resi = ecCubeApi.checkOptSubscription(pramOpt, logout);
                     if (resi != null)
                     {
                         bCheck = (resi.status == 0);
@@ -786,7 +784,7 @@ namespace AspUpChkNet2
                 {
                     BelratiaApiRequest.checkLicenseParam pram = new BelratiaApiRequest.checkLicenseParam(productCd, featureMap, Int32.Parse(productKbn));
                     BelratiaApiResult.checkLicenseResult res;
-                    res = ecCubeApi.checkLicnese(pram, ret2);
+                    res = ecCubeApi.checkLicnese(pram, logout);
                     if (res != null)
                     {
                         bCheck = ((res.License == 1) && (res.status == 0));

@@ -15,7 +15,8 @@ using System.Web.Script.Serialization;
 
 namespace Internet
 {
-    // The members only this copy had; the rest of the class is 002_License/src/Internet/InternetManger.cs.
+    // Members the update checker (AspUpChkNet2) uses: server date, date parsing, XML fetch, basic-auth credential and
+    // setup download; the rest of the class is in the other InternetManger.cs part.
     public partial class InternetManger
     {
         private DateTime _SvrNowDate;
@@ -164,10 +165,9 @@ namespace Internet
 
             // On success the method returns the full download file path, not only the drive
             // letter.
-            strDrive = strDownLoadFile;
             cldHttpRes.Close();
 
-            return strDrive;
+            return strDownLoadFile;
         }
 
         /// <summary>

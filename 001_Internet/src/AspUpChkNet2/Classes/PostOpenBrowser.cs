@@ -22,7 +22,7 @@ namespace AspUpChkNet2.Classes
             {
                 throw new Exception("MyPage: the login token is not valid");
             }
-            BelratiaLoginSession session = productKbn != 2 ? BelratiaLoginSession.GetInstance() : BelratiaLoginSession.GetInstanceForESCON();
+            BelratiaLoginSession session = productKbn != (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_ESCON ? BelratiaLoginSession.GetInstance() : BelratiaLoginSession.GetInstanceForESCON();
 
             string folder = AppDomain.CurrentDomain.BaseDirectory + "posts/";
             Directory.CreateDirectory(folder);

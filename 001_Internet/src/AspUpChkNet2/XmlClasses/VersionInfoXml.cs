@@ -9,7 +9,7 @@ namespace AspUpChkNet2.XmlClasses
     //*** xml : version.xml
     //****************************************************
 
-    // One copy for the library (AspUpChkNet2) and BridaNo; InternetXmlDoc gives it generateClass<T>(path, name, im).
+    // Used by the library (AspUpChkNet2) and by BridaNo; InternetXmlDoc gives it generateClass<T>(path, name, im).
     [XmlRoot("software")]
     public class VersionInfoXml : InternetXmlDoc
     {
