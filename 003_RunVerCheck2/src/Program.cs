@@ -64,12 +64,12 @@ namespace RunVerCheck2
             List<InstallAppClass> installAppList = new List<InstallAppClass>();
             // The INI sits in the install folder; its section names are expected to look like
             // ProductCd_FeatureMap, for example 8211_32.
-            IniReader izonFile = new IniReader(RegInfo.getInsatllPath() + "MenuLauncher.ini");
+            IniReader launcherIni = new IniReader(RegInfo.getInsatllPath() + "MenuLauncher.ini");
             List<UpCheckStore> UpdateCheckStore = new List<UpCheckStore>();
             int productKbn = 0;
             try
             {
-                foreach (string section in izonFile.getArySections())
+                foreach (string section in launcherIni.getArySections())
                 {
                     InstallAppClass tempInstall = new InstallAppClass();
                     // Sections without an underscore are skipped. Their codes are parsed later
@@ -80,11 +80,11 @@ namespace RunVerCheck2
                     {
                         tempInstall.ProductCd = sec[0];
                         tempInstall.FeatureMap = sec[1];
-                        tempInstall.ExeName = izonFile.getValueString(section, "ExeName");
-                        tempInstall.AppPath = izonFile.getValueString(section, "AppPath");
-                        tempInstall.ProductName = izonFile.getValueString(section, "ProductName");
-                        tempInstall.AppId = izonFile.getValueString(section, "AppId");
-                        tempInstall.ProductKbn = izonFile.getValueInt(section, "ProductKbn");
+                        tempInstall.ExeName = launcherIni.getValueString(section, "ExeName");
+                        tempInstall.AppPath = launcherIni.getValueString(section, "AppPath");
+                        tempInstall.ProductName = launcherIni.getValueString(section, "ProductName");
+                        tempInstall.AppId = launcherIni.getValueString(section, "AppId");
+                        tempInstall.ProductKbn = launcherIni.getValueInt(section, "ProductKbn");
 
                         // A section where all four string keys came back empty is dropped.
                         // ProductKbn defaults to 0 when the key is missing.
@@ -105,14 +105,14 @@ namespace RunVerCheck2
                 //parentをバージョンチェック
                 InstallAppClass item = installAppList.Find(obj => int.Parse(obj.ProductCd) == UpdateCheckList.parentProductCd && uint.Parse(obj.FeatureMap) == UpdateCheckList.parentFeatureMap);
                 string installPath = Path.GetDirectoryName(izonFileInfoXmlPath);
-                string izonFile2 = Path.GetFileName(izonFileInfoXmlPath);
+                string izonFileName = Path.GetFileName(izonFileInfoXmlPath);
 
                 //依存関係XML更新
                 if (item is object)
                 {
                     // This may rewrite the dependency XML on disk, so the file is deserialized
                     // again below and the rest of the run uses the refreshed list.
-                    updIzonXML(installPath, izonFile2, item.ProductKbn.ToString(), testType);
+                    updIzonXML(installPath, izonFileName, item.ProductKbn.ToString(), testType);
                 }
 
                 UpdateCheckList = new UpdateCheckListXml();
@@ -142,7 +142,7 @@ namespace RunVerCheck2
                     cUpdateCheck.ProductKbn = item.ProductKbn.ToString();
                     // For ProductKbn 2 the parent's product code and feature map are also handed
                     // to the checker.
-                    if (item.ProductKbn == 2)
+                    if (item.ProductKbn == (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_ESCON)
                     {
                         cUpdateCheck.ProductCdESCON = UpdateCheckList.parentProductCd;
                         cUpdateCheck.FeatureMapESCON = UpdateCheckList.parentFeatureMap;
@@ -199,7 +199,7 @@ namespace RunVerCheck2
                         cUpdateCheck.AppCode = l.Appcode.ToString();
                         cUpdateCheck.AppVer = ver;
                         cUpdateCheck.ProductKbn = item.ProductKbn.ToString();
-                        if (item.ProductKbn == 2)
+                        if (item.ProductKbn == (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_ESCON)
                         {
                             cUpdateCheck.ProductCdESCON = l.productcd;
                             cUpdateCheck.FeatureMapESCON = l.featuremap;
@@ -262,7 +262,7 @@ namespace RunVerCheck2
                     try
                     {
                         //表示設定をxmlから呼び出し
-                        string izonName = Path.GetFileNameWithoutExtension(izonFile2);
+                        string izonName = Path.GetFileNameWithoutExtension(izonFileName);
                         frmMsgNotInstall.NotMsgDialog msgDialogVal = Serializer.DeSerialize<frmMsgNotInstall.NotMsgDialog>("NotMsgDialog_" + izonName);
 
                         bool IsMsgDialogMatch = false;
@@ -271,8 +271,8 @@ namespace RunVerCheck2
                             IsMsgDialogMatch = true;
                             foreach (CheckItem uitem in NotInstallList)
                             {
-                                string item2 = uitem.productcd + "_" + uitem.featuremap;
-                                if (msgDialogVal.NotInstall.IndexOf(item2) < 0)
+                                string productKey = uitem.productcd + "_" + uitem.featuremap;
+                                if (msgDialogVal.NotInstall.IndexOf(productKey) < 0)
                                 {
                                     IsMsgDialogMatch = false;
                                     break;
@@ -342,7 +342,7 @@ namespace RunVerCheck2
                 {
                     // For ProductKbn 2, every queued product's running executable is killed before
                     // installing.
-                    if (productKbn == 2)
+                    if (productKbn == (int)CmCast.PRODUCT_KBN.PRODUCT_KBN_ESCON)
                     {
                         foreach (var l in UpdateCheckStore)
                         {
@@ -383,20 +383,20 @@ namespace RunVerCheck2
 
                             if (l.UpdateCheck.RetCode == 1)
                             {
-                                bool nosetupDL = false;
+                                bool downloaded = false;
                                 switch (l.UpdateCheck.ProductKbn)
                                 {
                                     case "0":
-                                        nosetupDL = l.UpdateCheck.StartUpDateExceed();
+                                        downloaded = l.UpdateCheck.StartUpDateExceed();
                                         break;
                                     case "2":
-                                        nosetupDL = l.UpdateCheck.StartUpDateESCON();
+                                        downloaded = l.UpdateCheck.StartUpDateESCON();
                                         break;
                                 }
 
                                 // When the downloader reports failure, this item is skipped with a
                                 // warning and does not mark the run as failed.
-                                if (!nosetupDL)
+                                if (!downloaded)
                                 {
                                     //エラー処理
                                     MessageBox.Show(l.ItemInfo.productnm + "のアップデートに失敗しました", "自動アップデート", MessageBoxButtons.OK, MessageBoxIcon.Warning);

@@ -58,17 +58,17 @@ namespace RunVerCheck2.Classes
         public string getValueString(string section, string key)
         {
             //使用するバッファを用意する
-            System.Text.StringBuilder tmp = new System.Text.StringBuilder(1024);
+            System.Text.StringBuilder buffer = new System.Text.StringBuilder(1024);
             // Values longer than 1023 characters are cut off without notice; a missing key returns
             // an empty string.
             GetPrivateProfileString(
                         section,       // セクションを指定
                         key,           // キーを指定
                         "",            // 情報が取得できなかった場合の取得文字列指定
-                        tmp,           // 情報を取得する文字列のバッファー
-                        Convert.ToUInt32(tmp.Capacity),    // 情報を取得する文字列のバッファーサイズ
+                        buffer,        // 情報を取得する文字列のバッファー
+                        Convert.ToUInt32(buffer.Capacity),    // 情報を取得する文字列のバッファーサイズ
                         this.filePath);   // 取得したいiniファイルのPath
-            return tmp.ToString();
+            return buffer.ToString();
         }
 
         public int getValueInt(string section, string key)

@@ -51,11 +51,11 @@ namespace RunVerCheck2.XmlClasses
         /// </summary>
         public T generateClass<T>(string Path)
         {
-            FileStream xmlReader = new FileStream(Path, FileMode.Open);
+            FileStream stream = new FileStream(Path, FileMode.Open);
 
             XmlSerializer serializer = new XmlSerializer(typeof(T));
-            var unserializedData = (T)serializer.Deserialize(xmlReader);
-            xmlReader.Close();
+            var unserializedData = (T)serializer.Deserialize(stream);
+            stream.Close();
 
             return unserializedData;
         }
