@@ -220,7 +220,6 @@ namespace WelvaVex
             // 3 is reached only by the increment at the end of the loop.
             int repair = 0; //リペアの回数
             bool doDeActivate = false; //アンインストールを行ったかどうか
-            Cursor cstm = this.Cursor;
             this.Cursor = Cursors.WaitCursor;
             this.Update();
 
@@ -602,7 +601,6 @@ namespace WelvaVex
         public void doDeActivateProcessExceed(bool pRental = false, List<string> plRentalFlt = null)
         {
             WizardSetting ws = WizardSetting.GetInstance();
-            Cursor cstm = this.Cursor;
             this.Cursor = Cursors.WaitCursor;
             this.Update();
 
@@ -757,7 +755,6 @@ namespace WelvaVex
         /// </summary>
         public void doActivateProcessExceed(bool notDeActivate = false)
         {
-            Cursor cstm = this.Cursor;
             this.Cursor = Cursors.WaitCursor;
             this.Update();
 
@@ -1190,7 +1187,6 @@ namespace WelvaVex
             int dLoopCount = 1; //一応
 
             TicketInfomation dtkInfo = pTkInfo;
-            RentalTicket drTk = pRTk;
 
             do
             {
@@ -1204,7 +1200,7 @@ namespace WelvaVex
                 dtkInfo.setWibuInfo();
                 // -1 means done. Any other value means the license named by oECSID must be
                 // deactivated first; that value then selects the ticket for the retry.
-                eReturn = exceedRentalActivate(order, dtkInfo, drTk.ExpiredDate, out oECSID);
+                eReturn = exceedRentalActivate(order, dtkInfo, pRTk.ExpiredDate, out oECSID);
                 if (eReturn != -1)
                 {
                     List<string> lstId = new List<string>();
@@ -1213,7 +1209,7 @@ namespace WelvaVex
                     this.doDeActivateProcessExceed(true, lstId);
                     // The next ticket is rebuilt from the same rental using the returned value as
                     // its index.
-                    dtkInfo = new TicketInfomation(order, drTk.ConvertTicketIdResult(), 0, eReturn);
+                    dtkInfo = new TicketInfomation(order, pRTk.ConvertTicketIdResult(), 0, eReturn);
                 }
                 dLoopCount++;
             } while (eReturn != -1);
@@ -1293,7 +1289,6 @@ namespace WelvaVex
 
             order.Ticket = ptkInfo;
             int exReturn = -1;
-            string reECS_ID = "";
             oEcCubeId = "";
 
             if (order.Ticket != null)
@@ -1310,8 +1305,7 @@ namespace WelvaVex
                             opertion = TicketActivate.Operation.DoActivate;
                             // The ID returned by the REPAIR step is overwritten by the main call
                             // below whenever that call runs.
-                            tk_activ.doActivationRental(order, 0, true, opertion, true, endExpired, out reECS_ID);
-                            oEcCubeId = reECS_ID;
+                            tk_activ.doActivationRental(order, 0, true, opertion, true, endExpired, out oEcCubeId);
                             if ((!order.ContainerInfo.IsNewInstall) && (!order.ContainerInfo.IsUpgrade))
                             {
                                 if (ws.InstallKbn == OrderTicket.INSTALL_KBN.NEW_OR_REPAIR)
@@ -1343,8 +1337,7 @@ namespace WelvaVex
                     }
                     // The return value is passed on as is, and doActivateRental treats anything
                     // other than -1 as another license to release.
-                    exReturn = tk_activ.doActivationRental(order, 0, true, opertion2, unInstall, endExpired, out reECS_ID);
-                    oEcCubeId = reECS_ID;
+                    exReturn = tk_activ.doActivationRental(order, 0, true, opertion2, unInstall, endExpired, out oEcCubeId);
                     if (ws.ExportExchangeFiles)
                         Serializer.serialize(new LicenseManageSkip(order.Ticket.EcCubeID), true);
                 }

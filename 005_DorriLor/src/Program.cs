@@ -120,19 +120,19 @@ namespace DorriLor
                                 DialogResult res = f.ShowDialog();
               
                                 // リターンコード                    
-                                String result2 = Enum.GetName(typeof(DialogResult), res);
+                                String dialogResultName = Enum.GetName(typeof(DialogResult), res);
               
                                 // ログイン成功
-                                if (result2.Equals("OK"))
+                                if (dialogResultName.Equals("OK"))
                                 {
                                     // リクエストトークン
                                     License.BelratiaApiRequest.checkTokenParam reqToken2 = new License.BelratiaApiRequest.checkTokenParam("1", (int)CheckerSetting.PrductKbn);
 
                                     // リクエスト
-                                    bool result3 = License.BelratiaEcCubeApi.GetEcCubeApi().chkToken(reqToken2);
+                                    bool tokenValid = License.BelratiaEcCubeApi.GetEcCubeApi().chkToken(reqToken2);
 
                                     // トークンが同じ場合
-                                    if (result3)
+                                    if (tokenValid)
                                     {                               
                                         // ログイン成功フラグ
                                         isLogin = true;
@@ -141,7 +141,7 @@ namespace DorriLor
                                         onLineLicenseCheck();
                                     }
                                 }
-                                else if (result2.Equals("Cancel"))
+                                else if (dialogResultName.Equals("Cancel"))
                                 {
                                     // リターンコード
                                     Environment.Exit(-1);
@@ -180,7 +180,7 @@ namespace DorriLor
             License.BelratiaEcCubeApi ecApi = License.BelratiaEcCubeApi.GetEcCubeApi();
 
             // CheckBox
-            bool isCheck = false;
+            bool logout = false;
 
             // Environment.Exit does not return, so each branch ends the process with product code
             // plus 10 or 20. Only an exception thrown by the API calls reaches the catch, which
@@ -198,7 +198,7 @@ namespace DorriLor
                         License.BelratiaApiRequest.checkLicenseParam licenseParam = new License.BelratiaApiRequest.checkLicenseParam(CheckerSetting.ProductCd, CheckerSetting.FeatureMap, (int)CheckerSetting.PrductKbn);
 
                         // ライセンスチェック
-                        License.BelratiaApiResult.checkLicenseResult licenseResult = ecApi.checkLicnese(licenseParam, isCheck);
+                        License.BelratiaApiResult.checkLicenseResult licenseResult = ecApi.checkLicnese(licenseParam, logout);
 
                         // レスポンスがnullでない場合
                         if (licenseResult != null)
@@ -231,7 +231,7 @@ namespace DorriLor
                         License.BelratiaApiRequest.checkLicenseParam licenseUseParam = new License.BelratiaApiRequest.checkLicenseParam(CheckerSetting.ProductCd, CheckerSetting.FeatureMap, (int)CheckerSetting.PrductKbn);
 
                         // ライセンスチェック
-                        License.BelratiaApiResult.checkLicenseResult licenseUseResult = ecApi.checkLicnese(licenseUseParam, isCheck);
+                        License.BelratiaApiResult.checkLicenseResult licenseUseResult = ecApi.checkLicnese(licenseUseParam, logout);
 
                         // レスポンスがnullでない場合
                         if (licenseUseResult != null)
@@ -265,7 +265,7 @@ namespace DorriLor
                         License.BelratiaApiRequest.checkOptSubscriptionParam optParam = new License.BelratiaApiRequest.checkOptSubscriptionParam((int)CheckerSetting.PrductKbn);
 
                         // オプションサブスクリプションチェック
-                        License.BelratiaApiResult.checkOptSubscriptionResult optResult = ecApi.checkOptSubscription(optParam, isCheck);
+                        License.BelratiaApiResult.checkOptSubscriptionResult optResult = ecApi.checkOptSubscription(optParam, logout);
 
                         // レスポンスがnullでない場合
                         if (optResult != null)

@@ -11,7 +11,7 @@ namespace DorriLor.Classes
         #region プロパティ
 
         /// <summary>
-        /// The shown code never reads or writes these properties.
+        /// Nothing in DorriLor reads or writes these properties.
         /// </summary>
         public String CheckMode { get; set; }
         public String Dongle { get; set; }

@@ -57,8 +57,8 @@ namespace DorriLor.Classes
         public enum modeKbn
         {
             /// <summary>
-            /// The command line is compared only against the name SOGOTEST; the other members are
-            /// not read in the code shown.
+            /// The command line is compared only against the name SOGOTEST; DorriLor does not read
+            /// the other members.
             /// </summary>
             SOGOTEST = 1,
             ML_NOT_TESTMODE = 2,

@@ -20,22 +20,22 @@ namespace DorriLor.Classes
             String serialFilename = obj.GetType().Name + (noUpdate ? DateTime.Now.ToString("_yyyyMMddHHmmss") : "") + ".obj";
             // Built on the install path; when the registry key is absent this becomes the relative
             // folder "checkLicense/data/".
-            String serialData = RegInfo.getInsatllPath() + "checkLicense/data/";
+            String dataPath = RegInfo.getInsatllPath() + "checkLicense/data/";
 
             // ディレクトリの作成
-            if (!System.IO.Directory.Exists(serialData))
+            if (!System.IO.Directory.Exists(dataPath))
             {
                 // Create also makes any missing parent folders.
-                System.IO.DirectoryInfo di = new DirectoryInfo(serialData);
+                System.IO.DirectoryInfo di = new DirectoryInfo(dataPath);
                 di.Create();
             }
 
             // With noUpdate true the timestamp suffix makes a new file per second. Otherwise the
             // same type name overwrites the earlier file.
-            serialData = serialData + serialFilename;
+            dataPath = dataPath + serialFilename;
 
             // シリアライズ処理
-            using (FileStream fs = new FileStream(serialData, FileMode.Create, FileAccess.Write))
+            using (FileStream fs = new FileStream(dataPath, FileMode.Create, FileAccess.Write))
             {
                 // FileMode.Create already truncates an existing file, so writing starts from an
                 // empty file.
@@ -65,14 +65,14 @@ namespace DorriLor.Classes
             T ret = default(T);
 
             // シリアライズデータ
-            String serialData = RegInfo.getInsatllPath() + "checkLicense/data/";
+            String dataPath = RegInfo.getInsatllPath() + "checkLicense/data/";
 
 
             // デシリアライズ処理
             try
             {
                 // The file argument is the name without ".obj"; the extension is added here.
-                using (FileStream fs = new FileStream(serialData + file + ".obj", FileMode.Open, FileAccess.Read))
+                using (FileStream fs = new FileStream(dataPath + file + ".obj", FileMode.Open, FileAccess.Read))
                 {
                     // A newly opened stream is already at position 0.
                     fs.Position = 0;
