@@ -530,7 +530,7 @@ namespace License
             /// <summary>Refresh process</summary>
             REFRESH = 4,
 
-            /// <summary>004's names: CmAct container only / every container (LOGIN search)</summary>
+            /// <summary>WelvaVex's names: CmAct container only / every container (LOGIN search)</summary>
             CM_ONLY = PRO_AND_FEATURE, DONGLE_FIRST = LOGIN,
         }
     }

@@ -27,7 +27,7 @@ namespace License
                 UPGRADE = 2,
                 UNINSTALL = 3,
                 REPAIR_LICENSE = 4,
-                // 004's names for the same values (the launcher passes 1 to activate, 3 to release)
+                // WelvaVex's names for the same values (the launcher passes 1 to activate, 3 to release)
                 NEW_OR_REPAIR = NEW_INSTALL, NOAUTH_REMOVE = UPGRADE, REMOVE_SOFTEND = UNINSTALL, NOAUTH_REMOVE_REGULAR = REPAIR_LICENSE
             }
             /// <summary>

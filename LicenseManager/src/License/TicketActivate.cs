@@ -1096,7 +1096,7 @@ namespace License
                 ContainerRestore,
                 Confirm,
                 AutoUpdate,
-                // 004's names
+                // WelvaVex's names
                 DoActivate = Activate, DoapDeactivate = Deactivate
             };
         }

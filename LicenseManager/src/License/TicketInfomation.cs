@@ -119,7 +119,7 @@ namespace License
             _OrderTicketStore = orderTicket;
         }
 
-        /// <summary>004's form: the ticket at index 0</summary>
+        /// <summary>WelvaVex's form: the ticket at index 0</summary>
         public TicketInfomation(OrderTicket orderTicket, BelratiaApiResult.ticketIdResult ticket) : this(orderTicket, ticket, 0) { }
 
         /// <summary>
