@@ -20,15 +20,7 @@ namespace Tests
         private int RunDorriLor(string args)
         {
             string dir = Path.Combine(shop.DataDir, "dorrilor");
-            if (!Directory.Exists(dir))
-            {
-                Directory.CreateDirectory(dir);
-                string bin = Path.Combine(ShopServerFixture.Root, "bin");
-                foreach (string f in new[] { "DorriLor.exe", "LicenseManager.dll", "LicenseManager.exe", "CodeMeter.dll" })
-                    if (File.Exists(Path.Combine(bin, f))) File.Copy(Path.Combine(bin, f), Path.Combine(dir, f));
-                File.WriteAllText(Path.Combine(dir, "DorriLor.exe.config"),
-                    File.ReadAllText(Path.Combine(bin, "DorriLor.exe.config")).Replace("http://127.0.0.1:18080/", shop.BaseUrl));
-            }
+            if (!Directory.Exists(dir)) shop.CopyPrograms(dir, "DorriLor.exe", "DorriLor.exe.config");
             var psi = new ProcessStartInfo("mono", "DorriLor.exe " + args) { WorkingDirectory = dir, UseShellExecute = false };
             psi.EnvironmentVariables["MONO_IOMAP"] = "all";
             psi.EnvironmentVariables["XDG_DATA_HOME"] = dir; // no stored login file from a manual run: the login this test stored in the registry is read

@@ -130,14 +130,10 @@ namespace Tests
             // as it does on Windows when the parent has already exited. Return answers the list (OK) and the closing message.
             LogIn(true);
             string dir = Path.Combine(shop.DataDir, "rvc-install");
-            string bin = Path.Combine(ShopServerFixture.Root, "bin");
+            shop.CopyPrograms(dir, "RunVerCheck2.exe", "RunVerCheck2.exe.config");
             Directory.CreateDirectory(Path.Combine(dir, "izon"));
             Directory.CreateDirectory(Path.Combine(dir, "sample"));
-            foreach (string f in Directory.GetFiles(bin))
-                if (Regex.IsMatch(f, @"\.(exe|dll|so)$")) File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
-            File.Copy(Path.Combine(bin, "sample", "SampleProduct.exe"), Path.Combine(dir, "sample", "SampleProduct.exe"));
-            File.WriteAllText(Path.Combine(dir, "RunVerCheck2.exe.config"),
-                File.ReadAllText(Path.Combine(bin, "RunVerCheck2.exe.config")).Replace("127.0.0.1:18080", new Uri(shop.BaseUrl).Authority));
+            File.Copy(Path.Combine(ShopServerFixture.Root, "bin", "sample", "SampleProduct.exe"), Path.Combine(dir, "sample", "SampleProduct.exe"));
             File.WriteAllText(Path.Combine(dir, "MenuLauncher.ini"), "[8211_32]\nExeName=SampleProduct.exe\nAppPath=./sample\nProductName=A\nAppId=50\nProductKbn=0\n");
             File.WriteAllText(Path.Combine(dir, "izon", "UpdateCheck_8211.xml"), "<?xml version=\"1.0\" encoding=\"utf-8\"?><UpdateCheckListXml parentAppcode=\"50\" parentProductCd=\"8211\" parentFeatureMap=\"32\" parentProductNm=\"A\" />");
             var psi = new ProcessStartInfo("mono", "RunVerCheck2.exe ./izon/UpdateCheck_8211.xml SOGOTEST") { WorkingDirectory = dir, UseShellExecute = false };

@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Text.RegularExpressions;
 using System.Threading;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -54,6 +55,17 @@ namespace Tests
         {
             string message;
             return License.BelratiaEcCubeApi.GetEcCubeApi().doLogin(new License.BelratiaApiRequest.dologinParam(id, pwd, "0", productKbn, ""), out status, out message);
+        }
+
+        /// <summary>Copies bin's programs and libraries into dir, with program's config (saved as configName) pointed at this stand-in.</summary>
+        public void CopyPrograms(string dir, string program, string configName)
+        {
+            string bin = Path.Combine(Root, "bin");
+            Directory.CreateDirectory(dir);
+            foreach (string f in Directory.GetFiles(bin))
+                if (Regex.IsMatch(f, @"\.(exe|dll|so)$")) File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
+            File.WriteAllText(Path.Combine(dir, configName),
+                File.ReadAllText(Path.Combine(bin, program + ".config")).Replace("127.0.0.1:18080", new Uri(BaseUrl).Authority));
         }
 
         /// <summary>The test's own call that sets a subscription paid (or unpaid).</summary>

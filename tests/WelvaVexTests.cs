@@ -62,15 +62,11 @@ static class Harness
         // A copy of WelvaVex.exe and its libraries beside the harness, whose config points at this fixture's server.
         static string BuildHarness(ShopServerFixture shop)
         {
-            string bin = Path.Combine(ShopServerFixture.Root, "bin");
             string d = Path.Combine(Path.GetTempPath(), "welvavex-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(d);
             EventHandler clean = (s, e) => { try { Directory.Delete(d, true); } catch (IOException) { } catch (UnauthorizedAccessException) { } };
             AppDomain.CurrentDomain.DomainUnload += clean;
             AppDomain.CurrentDomain.ProcessExit += clean;
-            foreach (string f in Directory.GetFiles(bin, "*.dll").Concat(Directory.GetFiles(bin, "*.exe"))) File.Copy(f, Path.Combine(d, Path.GetFileName(f)));
-            File.WriteAllText(Path.Combine(d, "Harness.exe.config"),
-                File.ReadAllText(Path.Combine(bin, "WelvaVex.exe.config")).Replace("http://127.0.0.1:18080/", shop.BaseUrl));
+            shop.CopyPrograms(d, "WelvaVex.exe", "Harness.exe.config");
             var p = new CompilerParameters(new[] { "System.dll", "System.Core.dll", "System.Windows.Forms.dll",
                 Path.Combine(d, "WelvaVex.exe"), Path.Combine(d, File.Exists(Path.Combine(d, "LicenseManager.exe")) ? "LicenseManager.exe" : "LicenseManager.dll") }, Path.Combine(d, "Harness.exe")) { GenerateExecutable = true };
             CompilerResults r = new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromSource(p, Harness);
