@@ -268,6 +268,10 @@ namespace Tests
             Assert.Equal(2, menu.Subsk.subsk_Info.Count);
             Assert.Equal(3, menu.products.product_Info.Count);
             Assert.False(string.IsNullOrEmpty(menu.basic.MyPageUrl));
+            // Signed out, both catalogues fail: the menu already loaded stays.
+            BelratiaEcCubeApi.GetEcCubeApi().doLogout();
+            store.loadData();
+            Assert.Same(menu, store.all_data);
         }
 
         [Fact]
@@ -444,6 +448,11 @@ namespace Tests
                     Click(grid, 1);
                     Press(apps, "c1BtnUnInstall_Click");
                     Assert.True(File.Exists(trace));
+                    // An unquoted command runs as well.
+                    using (var key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(uninstall)) key.SetValue("UninstallString", Path.Combine(dir, "touch.exe") + " " + trace + "2");
+                    Click(grid, 1);
+                    Press(apps, "c1BtnUnInstall_Click");
+                    Assert.True(File.Exists(trace + "2"));
                 }
             }
             finally

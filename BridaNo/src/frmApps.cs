@@ -832,6 +832,7 @@ namespace BridaNo
                                 e.Graphics.DrawImage(image, e.Bounds.X, e.Bounds.Y);
                                 width = image.Width;
                                 height = image.Height;
+                                image.Dispose();
                             }
                             if (appsItem.OptionalProduct == "0")
                             {
@@ -917,6 +918,7 @@ namespace BridaNo
                                 e.Graphics.DrawImage(image, e.Bounds.X, e.Bounds.Y);
                                 width = image.Width;
                                 height = image.Height;
+                                image.Dispose();
                             }
 
                             if (appsItem.OptionalProduct == "0")
@@ -1990,9 +1992,10 @@ namespace BridaNo
 
                         if (unPath != "")
                         {
+                            int start = unPath.StartsWith("\"") ? 1 : 0;
                             int exePos = unPath.LastIndexOf("exe");
-                            string exe = unPath.Substring(1, exePos - 1);
-                            string arg = unPath.Substring(exePos + 4);
+                            string exe = unPath.Substring(start, exePos - start);
+                            string arg = unPath.Substring(exePos + 3 + start);
 
                             //実行ファイル起動
                             proc = new Process();

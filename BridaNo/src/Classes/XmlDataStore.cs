@@ -220,11 +220,15 @@ namespace BridaNo.Classes
             taskEscon.Start();
 
             Task.WaitAll(taskExceed, taskEscon);
-
+            // If both fetches return null, the menu already loaded is kept.
+            if (ExceedMenu == null && EsconMenu == null)
+            {
+                return;
+            }
 
             _all_data = new MenuLauncher();
             // Exceed's basic section wins whenever it loaded; Escon's is used only when Exceed is
-            // null. If both fetches return null, this line throws.
+            // null.
             MenuLauncher all_item = (ExceedMenu == null) ? EsconMenu : ExceedMenu;
             _all_data.basic = all_item.basic;
 
